@@ -57,6 +57,11 @@ namespace USB_WR10
 
         byte F_Len = 19;
 
+        HidStream stream;
+        private byte frame_header_offset = 0x00;
+        private int Def_NodeID = 0;
+        int total_received_packet = 0;
+
         HidSharp.HidDeviceLoader loader = new HidSharp.HidDeviceLoader();
         public WR10Commands()
         {

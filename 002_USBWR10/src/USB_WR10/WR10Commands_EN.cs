@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using HidSharp;
+using System.Windows.Forms;
 
 namespace USB_WR10
 {
@@ -252,6 +253,123 @@ namespace USB_WR10
             }
 
             return true;
+        }
+
+        //***********************************
+        // Receive routines. Each input report is packet_Size + 1 bytes with the report ID at 0, so
+        // the returned buffer keeps that byte at index 0 and the frame starts at index 1. A frame
+        // longer than one report is joined: bytes 1..packet_Size of each later report are appended,
+        // until the frame length in bytes 1..3 of the first report is in.
+        public byte[] Read_Usb_Received(ref int ErrNom)
+        {
+            Label lblFrom = null, lblTotal = null;
+            ProgressBar progbar = null;
+            return Read_Usb_Received(ref ErrNom, 0, ref lblFrom, ref lblTotal, ref progbar);
+        }
+
+        public byte[] Read_Usb_Received(ref int ErrNom, int num_of_bytes)
+        {
+            Label lblFrom = null, lblTotal = null;
+            ProgressBar progbar = null;
+            return Read_Usb_Received(ref ErrNom, num_of_bytes, ref lblFrom, ref lblTotal, ref progbar);
+        }
+
+        public byte[] Read_Usb_Received(ref int ErrNom, int num_of_bytes, ref ProgressBar progbar)
+        {
+            Label lblFrom = null, lblTotal = null;
+            return Read_Usb_Received(ref ErrNom, num_of_bytes, ref lblFrom, ref lblTotal, ref progbar);
+        }
+
+        public byte[] Read_Usb_Received(ref int ErrNom, int num_of_bytes, ref Label lblFrom, ref Label lblTotal, ref ProgressBar progbar)
+        {
+            byte[] first = read_usb_report(ref ErrNom);
+            if (first == null)
+                return null;
+            int frame_len = first[2] + first[3] * 256 + first[4] * 65536;
+            return read_usb_rest(first, frame_len + 1, ref ErrNom, lblFrom, lblTotal, progbar);
+        }
+
+        public byte[] Read_Usb_Received2(ref int ErrNom, long size)
+        {
+            Label lblFrom = null, lblTotal = null;
+            ProgressBar progbar = null;
+            return Read_Usb_Received2(ref ErrNom, size, ref lblFrom, ref lblTotal, ref progbar);
+        }
+
+        public byte[] Read_Usb_Received2(ref int ErrNom, long size, ref ProgressBar progbar)
+        {
+            Label lblFrom = null, lblTotal = null;
+            return Read_Usb_Received2(ref ErrNom, size, ref lblFrom, ref lblTotal, ref progbar);
+        }
+
+        // Bulk read: the first report holds the reply header, and the file content follows from
+        // the next report on, packet_Size bytes a report, size bytes in all. After an error
+        // status only the header is returned.
+        public byte[] Read_Usb_Received2(ref int ErrNom, long size, ref Label lblFrom, ref Label lblTotal, ref ProgressBar progbar)
+        {
+            byte[] first = read_usb_report(ref ErrNom);
+            if (first == null || size == 0 || first[frame_data_offset + 1] != 0)
+                return first;
+            return read_usb_rest(first, (int)(packet_Size + 1 + size), ref ErrNom, lblFrom, lblTotal, progbar);
+        }
+
+        private byte[] read_usb_rest(byte[] first, int total_len, ref int ErrNom, Label lblFrom, Label lblTotal, ProgressBar progbar)
+        {
+            byte[] buffer = new byte[Math.Max(total_len, first.Length)];
+            Array.Copy(first, buffer, first.Length);
+            int received = first.Length;
+            total_received_packet = 1;
+            while (received < total_len)
+            {
+                byte[] report = read_usb_report(ref ErrNom);
+                if (report == null)
+                    return null;
+                int n = Math.Min(packet_Size, total_len - received);
+                Array.Copy(report, 1, buffer, received, n);
+                received += n;
+                total_received_packet++;
+                show_receive_progress(received, total_len, lblFrom, lblTotal, progbar);
+            }
+            return buffer;
+        }
+
+        private byte[] read_usb_report(ref int ErrNom)
+        {
+            byte[] report = new byte[packet_Size + 1];
+            try
+            {
+                stream.ReadTimeout = ReadTimeOut;
+                int count = stream.Read(report, 0, report.Length);
+                if (count > 0)
+                    return report;
+                ErrNom = Error_Response.ErrNoRespond;
+            }
+            catch (TimeoutException)
+            {
+                ErrNom = Error_Response.ERROR__Receive_TIMEOUT;
+            }
+            catch
+            {
+                ErrNom = Error_Response.Err_Stream_Read;
+            }
+            return null;
+        }
+
+        private void show_receive_progress(int received, int total, Label lblFrom, Label lblTotal, ProgressBar progbar)
+        {
+            Control control = (Control)progbar ?? lblFrom ?? lblTotal;
+            if (control == null)
+                return;
+            MethodInvoker show = delegate
+            {
+                if (lblFrom != null) lblFrom.Text = received.ToString();
+                if (lblTotal != null) lblTotal.Text = total.ToString();
+                if (progbar != null) progbar.Value = progbar.Minimum + (int)((long)(progbar.Maximum - progbar.Minimum) * received / total);
+            };
+            if (control.InvokeRequired)
+                control.Invoke(show);
+            else
+                show();
         }
 
         public bool write_usb_IRT(byte[] bytes)
