@@ -614,7 +614,7 @@ namespace WR10_Report
             
             int logCount = 0;
             Thread.Sleep(50);
-            wr.Read_Report_count(device, ref logCount, ref err);
+            wr.Read_Report_count(device, out logCount, out err);
 
             // A stream-write failure gets the connection message. Every other error gets the
             // longer cable and power advice.

@@ -116,7 +116,7 @@ namespace WR10_Report
 
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
-            cmd.select_Device(USB_HID_Name, out device, out Curr_Device, ref P_id, ref V_id);
+            cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
             if (Curr_Device == USB_HID_Name)
             {
                 int er = 0;
@@ -261,7 +261,7 @@ namespace WR10_Report
             Thread.Sleep(100);
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
-            cmd.select_Device(USB_HID_Name, out device, out Curr_Device, ref P_id, ref V_id);
+            cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
             Timer3.Enabled = true;
             Thread.Sleep(100);
             int err = 0;
@@ -297,7 +297,7 @@ namespace WR10_Report
             // Range deletes and range reads build the command object with WriteTimeOut and
             // ReadTimeOut of 50000. The other handlers use the parameterless constructor.
             WR10Commands cmd = new WR10Commands() { WriteTimeOut = 50000, ReadTimeOut = 50000 };
-            cmd.select_Device(USB_HID_Name, out device, out Curr_Device, ref P_id, ref V_id);
+            cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
 
             int err = 0;
             int errN = 0;
@@ -399,7 +399,7 @@ namespace WR10_Report
 
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
-            cmd.select_Device(USB_HID_Name, out device, out Curr_Device, ref P_id, ref V_id);
+            cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
             int err = 0;
             string res;
             Thread.Sleep(50);
@@ -445,7 +445,7 @@ namespace WR10_Report
 
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands() { WriteTimeOut = 50000, ReadTimeOut = 50000 };
-            cmd.select_Device(USB_HID_Name, out device, out Curr_Device, ref P_id, ref V_id);
+            cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
 
             int err = 0;
             int errN = 0;
