@@ -136,6 +136,29 @@ namespace USB_WR10
 
         private void btnOffPV10_Click(object sender, EventArgs e)
         {
+            int ErrCode = 0;
+            WR10Commands conn = new WR10Commands();
+            conn.Turn_Off(device, ref ErrCode);
+            if (ErrCode == WR10Commands.Error_Response.ERROR_DeviceSelected)
+            {
+                MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(),
+                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                return;
+            }
+            else if (ErrCode == WR10Commands.Error_Response.Err_Stream_Write)
+            {
+                Msb_ErrConnection(ErrCode);
+                return;
+            }
+            else if (ErrCode == WR10Commands.Error_Response.ErrNone)
+            {
+                MessageBox.Show("عملیات با موفقیت انجام شد!", "توجه", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+            }
+            else
+            {
+                MessageBox.Show(ErrCode.ToString() + " " + Environment.NewLine + "خطا در خاموش کردن دستگاه =کد خطا ",
+                    "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+            }
         }
 
         /// <summary>

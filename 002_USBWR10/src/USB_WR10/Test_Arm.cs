@@ -14,6 +14,34 @@ namespace USB_WR10
 {
     public partial class Test_Arm : Form
     {
+        private HidDevice device;
+        private int P_id;
+        private int V_id;
+
+        public Test_Arm()
+        {
+            InitializeComponent();
+        }
+
+        private void Test_Arm_Load(object sender, EventArgs e)
+        {
+            WR10Commands objWR10 = new WR10Commands();
+            objWR10.fillDeviceList(cmbDeviceList, "ZENREMEX WR10 HID");
+            // FindString matches the start of an entry, so a numbered entry such as
+            // "ZENREMEX WR10 HID 0" is found too. Selecting it runs select_Device.
+            int index = cmbDeviceList.FindString("ZENREMEX WR10 HID");
+            if (index >= 0)
+            {
+                cmbDeviceList.SelectedIndex = index;
+            }
+        }
+
+        private void cmbDeviceList_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            WR10Commands objWR10 = new WR10Commands();
+            objWR10.select_Device(cmbDeviceList, "ZENREMEX WR10 HID", ref device, ref lblDeviceName, ref P_id, ref V_id);
+        }
+
         private void btnReadUserProgramSpecification_Click(object sender, EventArgs e)
         {
             #region txtNOAPPRead.Text != ""
@@ -244,6 +272,67 @@ namespace USB_WR10
             #endregion
 
             #endregion
+        }
+
+        private void btnReadAllUserProgramSpecification_Click(object sender, EventArgs e)
+        {
+            SetStatus(txtErrReadUserProgramSpecification, "");
+            Thread.Sleep(100);
+
+            DataTable dtUserProgram = new DataTable();
+            dtUserProgram.Columns.Add("No");
+            dtUserProgram.Columns.Add("Name");
+            dtUserProgram.Columns.Add("Size");
+            dtUserProgram.Columns.Add("Date");
+            dtUserProgram.Columns.Add("Time");
+            dtUserProgram.Columns.Add("Start Address");
+            dtUserProgram.Columns.Add("Status");
+            dtUserProgram.Columns.Add("XOR");
+
+            int Err = 0;
+            // The first device error is kept for the error box. A program that fails to read
+            // still gets a row, holding only its number.
+            int firstErr = WR10Commands.Error_Response.ErrNone;
+            WR10Commands objWR10 = new WR10Commands();
+            for (byte UPnum = 1; UPnum <= 3; UPnum++)
+            {
+                // ReadUserProgramsSpecification appends to the strings, so they start empty for
+                // every program.
+                string UPname = "";
+                string UPMDate = "";
+                string UPMTime = "";
+                Int64 UPsize = 0;
+                int UPsloc = 0;
+                Char UPstatus = ' ';
+                int Upxor = 0;
+                objWR10.ReadUserProgramsSpecification(device, UPnum, ref UPname, ref UPsize, ref UPMDate, ref UPMTime, ref UPsloc, ref UPstatus, ref Upxor, ref Err);
+                if (Err == WR10Commands.Error_Response.ERROR_DeviceSelected)
+                {
+                    txtErrReadUserProgramSpecification.Text = Err.ToString();
+                    MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + Err, "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                    return;
+                }
+                else if (Err == WR10Commands.Error_Response.Err_Stream_Write)
+                {
+                    txtErrReadUserProgramSpecification.Text = Err.ToString();
+                    Msb_ErrConnection(Err);
+                    return;
+                }
+                else if (Err == WR10Commands.Error_Response.ErrNone)
+                {
+                    dtUserProgram.Rows.Add(UPnum, UPname.Trim(), UPsize, UPMDate, UPMTime, UPsloc, Convert.ToString(UPstatus), Upxor);
+                }
+                else
+                {
+                    dtUserProgram.Rows.Add(UPnum);
+                    if (firstErr == WR10Commands.Error_Response.ErrNone)
+                    {
+                        firstErr = Err;
+                    }
+                }
+            }
+            dgvUserProgramSpecification.DataSource = dtUserProgram;
+            txtErrReadUserProgramSpecification.Text = firstErr.ToString();
         }
 
         private void btnReadHardProperty_Click(object sender, EventArgs e)
@@ -537,6 +626,36 @@ namespace USB_WR10
             {
                 MessageBox.Show(Err.ToString() + " " + Environment.NewLine + "خطا در خالی کردن فایل=کد خطا ", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
+        }
+
+        private void SetStatus(Control control, string value)
+        {
+            control.Text = value;
+            control.Invalidate();                       /* Make the change immediately */
+            control.Update();
+            control.Refresh();
+            System.Windows.Forms.Application.DoEvents(); /* this allows your program to keep running while 
+                                                         * the user moves the mouse or does something else */
+        }
+
+        public void Msb_ErrConnection(int errNum)
+        {
+
+            System.Windows.Forms.MessageBox.Show("Error in connection with the device" + Environment.NewLine + "Error code :" + errNum.ToString() + Environment.NewLine + " اتصال دستگاه به کامپیوتر توسط کابل را بررسی نمایید" + Environment.NewLine
+                + "دستگاه را یکبار بزنید ومجددا تلاش نمایید on,off دکمه" + Environment.NewLine
+                 + "در صورت تکرار خطا کابل را جدا نموده و دوباره متصل کنید" + Environment.NewLine
+                + "در صورت بروز مجدد خطا دستگاه را خاموش و روشن کرده و برنامه را مجددا اجرا نمایید"
+                , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+
+            // The file list is bound to a DataTable, so its rows are cleared in the table. The
+            // table itself stays, because the handlers that look files up by name read it.
+            DataTable dtFileName = dgvReadFileProperty.DataSource as DataTable;
+            if (dtFileName != null)
+            {
+                dtFileName.Rows.Clear();
+            }
+            dgvReadFileProperty.Refresh();
+
         }
     }
 }

@@ -13,6 +13,36 @@ namespace USB_WR10
 {
     public partial class frmWR10 : Form
     {
+        private HidDevice device;
+        private int P_id;
+        private int V_id;
+
+        public frmWR10()
+        {
+            InitializeComponent();
+        }
+
+        #region Select Device
+        private void frmWR10_Load(object sender, EventArgs e)
+        {
+            WR10Commands clsWr10 = new WR10Commands();
+            clsWr10.fillDeviceList(cmbDeviceList, "ZENREMEX WR10 HID");
+            // FindString matches the start of an entry, so a numbered entry such as
+            // "ZENREMEX WR10 HID 0" is found too. Selecting it runs select_Device.
+            int index = cmbDeviceList.FindString("ZENREMEX WR10 HID");
+            if (index >= 0)
+            {
+                cmbDeviceList.SelectedIndex = index;
+            }
+        }
+
+        private void cmbDeviceList_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            WR10Commands clsWr10 = new WR10Commands();
+            clsWr10.select_Device(cmbDeviceList, "ZENREMEX WR10 HID", ref device, ref lblDeviceName, ref P_id, ref V_id);
+        }
+        #endregion
+
         #region Set User Program Sepecification
         private void btnWriteUserProgramSpecification_Click(object sender, EventArgs e)
         {
@@ -68,6 +98,70 @@ namespace USB_WR10
                 // place.
                 btnReadAllUserProgramSpecification_Click(sender, e);
             }
+        }
+
+        private void btnReadAllUserProgramSpecification_Click(object sender, EventArgs e)
+        {
+            SetStatus(txtErrReadUserProgramSpecification, "");
+            Thread.Sleep(70);
+
+            DataTable pTable = new DataTable();
+            pTable.Columns.Add("No");
+            pTable.Columns.Add("Name");
+            pTable.Columns.Add("Size");
+            pTable.Columns.Add("Date");
+            pTable.Columns.Add("Time");
+            pTable.Columns.Add("Start Address");
+            pTable.Columns.Add("Status");
+            pTable.Columns.Add("XOR");
+
+            int Err = 0;
+            // The first device error is kept for the error box. A program that fails to read
+            // still gets a row, holding only its number.
+            int firstErr = WR10Commands.Error_Response.ErrNone;
+            WR10Commands clsWr10 = new WR10Commands();
+            for (byte progNo = 1; progNo <= 3; progNo++)
+            {
+                // ReadUserProgramsSpecification appends to the strings, so they start empty for
+                // every program.
+                string loc_APPName = "";
+                string loc_CreateDate = "";
+                string loc_CreateTime = "";
+                long loc_APPSize = 0;
+                int loc_APPStartAddress = 0;
+                char loc_APPStatus = ' ';
+                int loc_APPXor = 0;
+                clsWr10.ReadUserProgramsSpecification(device, progNo, ref loc_APPName, ref loc_APPSize, ref loc_CreateDate,
+                                                      ref loc_CreateTime, ref loc_APPStartAddress, ref loc_APPStatus,
+                                                      ref loc_APPXor, ref Err);
+                if (Err == WR10Commands.Error_Response.ERROR_DeviceSelected)
+                {
+                    txtErrReadUserProgramSpecification.Text = Err.ToString();
+                    MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + Err.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                    return;
+                }
+                else if (Err == WR10Commands.Error_Response.Err_Stream_Write)
+                {
+                    txtErrReadUserProgramSpecification.Text = Err.ToString();
+                    Msb_ErrConnection(Err);
+                    return;
+                }
+                else if (Err == WR10Commands.Error_Response.ErrNone)
+                {
+                    pTable.Rows.Add(progNo, loc_APPName.Trim(), loc_APPSize, loc_CreateDate, loc_CreateTime,
+                                    loc_APPStartAddress, loc_APPStatus.ToString(), loc_APPXor);
+                }
+                else
+                {
+                    pTable.Rows.Add(progNo);
+                    if (firstErr == WR10Commands.Error_Response.ErrNone)
+                    {
+                        firstErr = Err;
+                    }
+                }
+            }
+            dgvUserProgramSpecification.DataSource = pTable;
+            txtErrReadUserProgramSpecification.Text = firstErr.ToString();
         }
         #endregion
 
@@ -565,5 +659,35 @@ namespace USB_WR10
             }
         }
         #endregion
+
+        private void SetStatus(Control control, string value)
+        {
+            control.Text = value;
+            control.Invalidate();                       /* Make the change immediately */
+            control.Update();
+            control.Refresh();
+            System.Windows.Forms.Application.DoEvents(); /* this allows your program to keep running while 
+                                                         * the user moves the mouse or does something else */
+        }
+
+        public void Msb_ErrConnection(int errNum)
+        {
+
+            System.Windows.Forms.MessageBox.Show("Error in connection with the device" + Environment.NewLine + "Error code :" + errNum.ToString() + Environment.NewLine + " اتصال دستگاه به کامپیوتر توسط کابل را بررسی نمایید" + Environment.NewLine
+                + "دستگاه را یکبار بزنید ومجددا تلاش نمایید on,off دکمه" + Environment.NewLine
+                 + "در صورت تکرار خطا کابل را جدا نموده و دوباره متصل کنید" + Environment.NewLine
+                + "در صورت بروز مجدد خطا دستگاه را خاموش و روشن کرده و برنامه را مجددا اجرا نمایید"
+                , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+
+            // The file list is bound to a DataTable, so its rows are cleared in the table. The
+            // table itself stays, because the handlers that look files up by name read it.
+            DataTable pTable = dgvReadFileProperty.DataSource as DataTable;
+            if (pTable != null)
+            {
+                pTable.Rows.Clear();
+            }
+            dgvReadFileProperty.Refresh();
+
+        }
     }
 }
