@@ -5,11 +5,10 @@ namespace Microsoft.Office.Interop.Excel
 {
 
 	/// <summary>
-	/// TypeIdentifier and this Guid make the interface equivalent to Excel's own Interior.
+	/// This Guid is the one of Excel's own Interior.
 	/// InterfaceType 2 is IDispatch, so calls are dispatched by DispId.
 	/// </summary>
 	[ComImport,
-    TypeIdentifier,
     Guid("00020870-0000-0000-C000-000000000046"),
     InterfaceType((short) 2)]
 	public interface Interior

@@ -6,8 +6,8 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Excel
 {
 	[ComImport, InterfaceType((short) 2),
-    Guid("00020846-0000-0000-C000-000000000046"), TypeIdentifier]
-	public interface Range : IEnumerable
+    Guid("00020846-0000-0000-C000-000000000046")]
+	public partial interface Range : IEnumerable
 	{
 		/// <summary>
 		/// Excel's return value arrives as a VARIANT.
@@ -39,7 +39,7 @@ namespace Microsoft.Office.Interop.Excel
 		/// </summary>
 		[IndexerName("_Default")]
 		[DispId(0)]
-		object this[
+		dynamic this[
 		[In, Optional, MarshalAs(UnmanagedType.Struct)] object RowIndex, 
 		[In, Optional, MarshalAs(UnmanagedType.Struct)] object ColumnIndex]
 		{

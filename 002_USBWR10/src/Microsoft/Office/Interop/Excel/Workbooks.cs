@@ -8,7 +8,7 @@ namespace Microsoft.Office.Interop.Excel
 {
 
     [ComImport, DefaultMember("_Default"),
-    TypeIdentifier, Guid("000208DB-0000-0000-C000-000000000046")]
+    Guid("000208DB-0000-0000-C000-000000000046")]
     public interface Workbooks : IEnumerable
     {
         /// <summary>

@@ -5,9 +5,8 @@ using System.Runtime.InteropServices;
 namespace Microsoft.Office.Interop.Excel
 {
     [ComImport,
-    Guid("000208D8-0000-0000-C000-000000000046"),
-    TypeIdentifier]
-    public interface _Worksheet
+    Guid("000208D8-0000-0000-C000-000000000046")]
+    public partial interface _Worksheet
     {
         /// <summary>
         /// No InterfaceType is given, so this interface uses the dual default instead of pure
