@@ -11,13 +11,19 @@ using Xunit;
 namespace WR10.Tests
 {
     // WR10Commands against the stand-in instrument; every test gets a fresh instrument.
-    public class InstrumentTests
+    public class InstrumentTests : IDisposable
     {
-        readonly HidDevice device = WR10Device.Launcher.Register(Path.Combine(Path.GetTempPath(), "wr10-instrument-" + Guid.NewGuid().ToString("N")));
+        static readonly string dir = Path.Combine(Path.GetTempPath(), "wr10-instrument-" + Guid.NewGuid().ToString("N"));
+        readonly HidDevice device = WR10Device.Launcher.Register(Path.Combine(dir, Guid.NewGuid().ToString("N")));
         readonly WR10Commands wr = new WR10Commands();
         int err;
         Label from = new Label(), total = new Label();
         ProgressBar bar = new ProgressBar();
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
 
         DataTable Files()
         {
