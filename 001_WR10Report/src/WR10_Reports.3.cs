@@ -453,8 +453,8 @@ namespace WR10_Report
                     dynamic restponse_j = JObject.Parse(str);
                     // The members are bound at runtime, so if ResultAct, New_Records,
                     // duplicated_Records or Error is missing, the exception goes to the catch
-                    // below.
-                    if (restponse_j.ResultAct)
+                    // below. ResultAct is a JValue, which converts to bool only explicitly.
+                    if ((bool)restponse_j.ResultAct)
                     {
                         string insertedrow = restponse_j.New_Records;
                         string duplicatedrow = restponse_j.duplicated_Records;
