@@ -10,22 +10,28 @@ using Xunit;
 
 namespace WR10.Tests
 {
-    // WR10Commands against the stand-in instrument; every test gets a fresh instrument.
-    public class InstrumentTests : IDisposable
+    // WR10Commands against the stand-in instrument; every test gets a fresh instrument in its own
+    // state folder.
+    public abstract class InstrumentFixture : IDisposable
     {
-        static readonly string dir = Path.Combine(Path.GetTempPath(), "wr10-instrument-" + Guid.NewGuid().ToString("N"));
-        readonly HidDevice device = WR10Device.Launcher.Register(Path.Combine(dir, Guid.NewGuid().ToString("N")));
-        readonly WR10Commands wr = new WR10Commands();
-        int err;
-        Label from = new Label(), total = new Label();
-        ProgressBar bar = new ProgressBar();
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "wr10-instrument-" + Guid.NewGuid().ToString("N"));
+        protected readonly HidDevice device;
+        protected readonly WR10Commands wr = new WR10Commands();
+        protected int err;
+        protected Label from = new Label(), total = new Label();
+        protected ProgressBar bar = new ProgressBar();
+
+        protected InstrumentFixture()
+        {
+            device = WR10Device.Launcher.Register(dir);
+        }
 
         public void Dispose()
         {
             Directory.Delete(dir, true);
         }
 
-        DataTable Files()
+        protected DataTable Files()
         {
             int nof = 0, nopf = 0;
             DataTable table = new DataTable();
@@ -34,7 +40,7 @@ namespace WR10.Tests
             return table;
         }
 
-        void Make(string name, byte[] content)
+        protected void Make(string name, byte[] content)
         {
             wr.Create_File(device, name, content.Length + 256, ref err);
             Assert.Equal(0, err);
@@ -42,13 +48,16 @@ namespace WR10.Tests
             Assert.Equal(0, err);
         }
 
-        static byte[] Bytes(int count)
+        protected static byte[] Bytes(int count)
         {
             byte[] data = new byte[count];
             new Random(count).NextBytes(data);
             return data;
         }
+    }
 
+    public class InstrumentTests : InstrumentFixture
+    {
         [Fact]
         public void HardPropertyFormatThenRead()
         {

@@ -69,6 +69,7 @@ namespace USB_WR10
         /// With Pack = 1 these fields take 4 + 4 + 2 + 8 = 18 bytes; reordering or retyping them
         /// moves every later offset.
         /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class test_setting_type
         {
             public int _int1 = 0;
@@ -77,6 +78,7 @@ namespace USB_WR10
             public long _long1 = 0;
         }
 
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class transformer_test_type
         {
             public int _mint1 = 0;
