@@ -25,11 +25,7 @@ namespace WR10_Report
 
                 Excel._Worksheet xlWorkSheet = xlApp.ActiveSheet;
 
-                xlWorkSheet.Cells[1, 1] = "ZENREMEX";
-
-                xlWorkSheet.Cells[1, 1].Font.Bold = true;
-                xlWorkSheet.Cells[1, 1].Font.Size = 18;
-                xlWorkSheet.Range[xlWorkSheet.Cells[1, 1], xlWorkSheet.Cells[1, 10]].Merge();
+                WriteTitle(xlWorkSheet);
 
                 xlWorkSheet.Cells[3, 1] = "Name :";
                 xlWorkSheet.Cells[3, 2] = "";
@@ -117,10 +113,7 @@ namespace WR10_Report
                 // Each time part is padded to two digits, giving hh:mm:ss.
                 xlWorkSheet.Cells[3, 10] = rp.hour.ToString().PadLeft(2, '0') + ":" + rp.minute.ToString().PadLeft(2, '0') + ":" + rp.second.ToString().PadLeft(2, '0');
 
-                for (int i = 0; i < mdt[0].Columns.Count; i++)
-                {
-                    xlWorkSheet.Cells[Headerrow, i + 1] = mdt[0].Columns[i].ColumnName;
-                }
+                WriteTable(xlWorkSheet, mdt[0], Headerrow);
                 // The HV label sits one row above the header row. It is later shaded as a grey
                 // band across columns 1–8.
                 xlWorkSheet.Cells[Headerrow - 1, 4] = "HV";
@@ -130,14 +123,6 @@ namespace WR10_Report
                 int colnum = rp.num_of_windings + 1;
                 colnum /= 2;
                 int rowNo = 0;
-                foreach (DataRow row in mdt[0].Rows)
-                {
-                    for (int c = 0; c < mdt[0].Columns.Count; c++)
-                    {
-                        xlWorkSheet.Cells[rowNo + Headerrow + 1, c + 1] = row[c];
-                    }
-                    rowNo++;
-                }
                 if (!string.IsNullOrEmpty(excelFilePath))
                 {
                     try
@@ -173,19 +158,7 @@ namespace WR10_Report
                         // The second table is only read on the save path, so saving needs mdt to
                         // hold at least two tables. When nothing is saved, only the HV table is
                         // written.
-                        for (int i = 0; i < mdt[1].Columns.Count; i++)
-                        {
-                            xlWorkSheet.Cells[row_place_start2, i + 1] = mdt[1].Columns[i].ColumnName;
-                        }
-                        rowNo = 0;
-                        foreach (DataRow row in mdt[1].Rows)
-                        {
-                            for (int c = 0; c < mdt[1].Columns.Count; c++)
-                            {
-                                xlWorkSheet.Cells[rowNo + row_place_start2 + 1, c + 1] = row[c];
-                            }
-                            rowNo++;
-                        }
+                        WriteTable(xlWorkSheet, mdt[1], row_place_start2);
 
                         Excel.Range c12 = xlWorkSheet.Cells[row_place_start1, col_place_start1] as Excel.Range;
                         Excel.Range c22 = xlWorkSheet.Cells[row_place_end1, col_place_end1] as Excel.Range;
@@ -355,6 +328,35 @@ namespace WR10_Report
             {
                 MessageBox.Show("ExportToExcel: \n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
+        }
+
+        private void WriteTitle(Excel._Worksheet xlWorkSheet)
+        {
+            xlWorkSheet.Cells[1, 1] = "ZENREMEX";
+
+            xlWorkSheet.Cells[1, 1].Font.Bold = true;
+            xlWorkSheet.Cells[1, 1].Font.Size = 18;
+            xlWorkSheet.Range[xlWorkSheet.Cells[1, 1], xlWorkSheet.Cells[1, 10]].Merge();
+        }
+
+        // Writes the column names of dt on headerRow and its rows below it, and returns the last
+        // row written.
+        private int WriteTable(Excel._Worksheet xlWorkSheet, DataTable dt, int headerRow)
+        {
+            for (int i = 0; i < dt.Columns.Count; i++)
+            {
+                xlWorkSheet.Cells[headerRow, i + 1] = dt.Columns[i].ColumnName;
+            }
+            int rowNo = 0;
+            foreach (DataRow row in dt.Rows)
+            {
+                for (int c = 0; c < dt.Columns.Count; c++)
+                {
+                    xlWorkSheet.Cells[rowNo + headerRow + 1, c + 1] = row[c];
+                }
+                rowNo++;
+            }
+            return headerRow + rowNo;
         }
     }
 }

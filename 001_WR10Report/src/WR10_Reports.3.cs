@@ -18,6 +18,7 @@ using System.Net.Http.Headers;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Net.Http;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace WR10_Report
 {
@@ -25,6 +26,44 @@ namespace WR10_Report
     {
         public void ExportToExcel( DataTable[] mdt, string excelFilePath = null, int Repindex = 0)
         {
+            try
+            {
+                if (mdt == null || mdt.Length == 0) throw new Exception("ExportToExcel: Null or empty input table!\n");
+                var xlApp = new Excel.Application();
+                xlApp.Workbooks.Add();
+
+                Excel._Worksheet xlWorkSheet = xlApp.ActiveSheet;
+
+                WriteTitle(xlWorkSheet);
+
+                // The tables follow one another from row 3, one empty row apart.
+                int row = 3;
+                foreach (DataTable dt in mdt)
+                {
+                    row = WriteTable(xlWorkSheet, dt, row) + 2;
+                }
+
+                if (!string.IsNullOrEmpty(excelFilePath))
+                {
+                    try
+                    {
+                        xlWorkSheet.SaveAs(excelFilePath);
+                        xlApp.Quit();
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("ExportToExcel: Excel file could not be saved! Check filepath.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                    }
+                }
+                else
+                {
+                    xlApp.Visible = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("ExportToExcel: \n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+            }
         }
         
         private void copyAlltoClipboard()
