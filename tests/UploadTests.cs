@@ -56,6 +56,8 @@ namespace WR10.Tests
                 Assert.Contains("\"New_Records\":\"1\",\"duplicated_Records\":\"0\"", answers[0]);
                 Assert.Contains("\"New_Records\":\"0\",\"duplicated_Records\":\"1\"", answers[1]);
                 Assert.Contains("\"sn\": \"WR-1001\"", File.ReadAllText(Path.Combine(service.Dir, "reports.json")));
+                Assert.Equal("توجه: ارسال اطلاعات با موفقیت انجام شد" + Environment.NewLine + "تعداد رکورد جدید: 1" + Environment.NewLine + "تعداد رکورد تکراری: 0", box1);
+                Assert.Equal("توجه: ارسال اطلاعات با موفقیت انجام شد" + Environment.NewLine + "تعداد رکورد جدید: 0" + Environment.NewLine + "تعداد رکورد تکراری: 1", box2);
             }
         }
 
