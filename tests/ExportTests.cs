@@ -15,6 +15,7 @@ using Xunit;
 namespace WR10.Tests
 {
     // The Excel exports of WR10_Reports, written through the Excel stand-in and read back with ClosedXML.
+    [Collection("Message boxes")]
     public class ExportTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "wr10-export-" + Guid.NewGuid().ToString("N"));
@@ -58,7 +59,7 @@ namespace WR10.Tests
             string path = Path.Combine(dir, "T-400.xlsx");
             using (WR10_Reports form = new WR10_Reports())
             {
-                Assert.Null(Boxes(() => form.ExportToExcel2(tables[0], transformers[0], path)));
+                Assert.Null(MessageBoxes.Close(() => form.ExportToExcel2(tables[0], transformers[0], path)));
             }
 
             using (XLWorkbook book = new XLWorkbook(path))
@@ -104,7 +105,7 @@ namespace WR10.Tests
             string path = Path.Combine(dir, "test.xlsx");
             using (WR10_Reports form = new WR10_Reports())
             {
-                Assert.Null(Boxes(() => form.ExportToExcel(new[] { first, second }, path)));
+                Assert.Null(MessageBoxes.Close(() => form.ExportToExcel(new[] { first, second }, path)));
             }
 
             using (XLWorkbook book = new XLWorkbook(path))
@@ -113,37 +114,6 @@ namespace WR10.Tests
                 Assert.Equal(new[] { "ZENREMEX", "", "Winding/R Measured", "1U-1V/512", "1V-1W/513", "/", "Tap/", "-/", "/" },
                     Enumerable.Range(1, 9).Select(row => row < 3 ? ws.Cell(row, 1).GetString() : ws.Cell(row, 1).GetString() + "/" + ws.Cell(row, 2).GetString()));
             }
-        }
-
-        // Runs the export; a message box it shows is closed and its text returned (null if none).
-        static string Boxes(Action export)
-        {
-            string text = null;
-            ManualResetEvent done = new ManualResetEvent(false);
-            Thread closer = new Thread(() =>
-            {
-                while (!done.WaitOne(100))
-                {
-                    try
-                    {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                        if (box != null)
-                        {
-                            FieldInfo msg = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            text = box.Text + ": " + (msg == null ? "" : msg.GetValue(box));
-                            box.Invoke(new Action(box.Close));
-                        }
-                    }
-                    catch (InvalidOperationException)
-                    {
-                    }
-                }
-            });
-            closer.Start();
-            export();
-            done.Set();
-            closer.Join();
-            return text;
         }
     }
 }

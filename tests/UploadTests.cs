@@ -14,6 +14,7 @@ using Xunit;
 
 namespace WR10.Tests
 {
+    [Collection("Message boxes")]
     public class UploadTests
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
@@ -64,30 +65,7 @@ namespace WR10.Tests
         // Clicks button9 and waits for the worker to end; the message box it ends in is closed and its text returned.
         static string Button9(WR10_Reports form)
         {
-            string text = null;
-            Thread closer = new Thread(() =>
-            {
-                for (int i = 0; i < 300 && text == null; i++)
-                {
-                    Thread.Sleep(100);
-                    try
-                    {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                        if (box != null)
-                        {
-                            FieldInfo msg = box.GetType().GetField("msgbox_text", Private);
-                            text = box.Text + ": " + (msg == null ? "" : msg.GetValue(box));
-                            box.Invoke(new Action(box.Close));
-                        }
-                    }
-                    catch (InvalidOperationException)
-                    {
-                    }
-                }
-            });
-            closer.Start();
-            typeof(WR10_Reports).GetMethod("button9_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty });
-            closer.Join();
+            string text = MessageBoxes.Close(() => typeof(WR10_Reports).GetMethod("button9_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty }), true);
             GroupBox groupBox1 = (GroupBox)typeof(WR10_Reports).GetField("groupBox1", Private).GetValue(form);
             for (int i = 0; i < 250 && !groupBox1.Enabled; i++)
             {

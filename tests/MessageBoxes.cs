@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace WR10.Tests
+{
+    // Tests whose code ends in a message box run one at a time: the box is looked up among all
+    // open forms, so a box of another test must not be taken for it.
+    [CollectionDefinition("Message boxes")]
+    public class MessageBoxes
+    {
+        // Runs action; a message box shown meanwhile (or, with untilBox, after it, within 30 s) is
+        // closed and its text returned (null if none).
+        public static string Close(Action action, bool untilBox = false)
+        {
+            string text = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            Thread closer = new Thread(() =>
+            {
+                for (int i = 0; i < 300 && !(done.WaitOne(0) && (text != null || !untilBox)); i++)
+                {
+                    Thread.Sleep(100);
+                    try
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box != null)
+                        {
+                            FieldInfo msg = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            text = box.Text + ": " + (msg == null ? "" : msg.GetValue(box));
+                            box.Invoke(new Action(box.Close));
+                        }
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+                }
+            });
+            closer.Start();
+            action();
+            done.Set();
+            closer.Join();
+            return text;
+        }
+    }
+}
