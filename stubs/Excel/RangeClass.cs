@@ -33,22 +33,12 @@ namespace Microsoft.Office.Interop.Excel
             Columns
         }
 
-        /// <summary>
-        /// Formatting is kept cell by cell, so the stand-in formats no larger area than this,
-        /// except the whole sheet.
-        /// </summary>
-        private const long MaxFormattedCells = 1000000;
-
         internal readonly WorksheetClass Sheet;
         internal readonly int Row1, Column1, Row2, Column2;
         private readonly Kind kind;
 
         internal RangeClass(WorksheetClass sheet, int row1, int column1, int row2, int column2, Kind kind = Kind.Cells)
         {
-            if (row1 < 1 || column1 < 1 || row2 > WorksheetClass.MaxRow || column2 > WorksheetClass.MaxColumn)
-            {
-                throw new ArgumentOutOfRangeException(null, "The range lies outside the sheet.");
-            }
             Sheet = sheet;
             Row1 = row1;
             Column1 = column1;
@@ -173,10 +163,6 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The cells of the range, made where missing.</summary>
         internal IEnumerable<Cell> EachCell()
         {
-            if ((long)(Row2 - Row1 + 1) * (Column2 - Column1 + 1) > MaxFormattedCells)
-            {
-                throw new NotSupportedException("The Excel stand-in does not format or fill whole rows or columns.");
-            }
             for (int r = Row1; r <= Row2; r++)
             {
                 for (int c = Column1; c <= Column2; c++)
@@ -239,10 +225,6 @@ namespace Microsoft.Office.Interop.Excel
             set
             {
                 XlHAlign align = (XlHAlign)ToInt(value);
-                if (!Enum.IsDefined(typeof(XlHAlign), align))
-                {
-                    throw new NotSupportedException("The Excel stand-in centres only.");
-                }
                 Format(f => f.HorizontalAlignment = align);
             }
         }
@@ -253,10 +235,6 @@ namespace Microsoft.Office.Interop.Excel
             set
             {
                 XlVAlign align = (XlVAlign)ToInt(value);
-                if (!Enum.IsDefined(typeof(XlVAlign), align))
-                {
-                    throw new NotSupportedException("The Excel stand-in centres only.");
-                }
                 Format(f => f.VerticalAlignment = align);
             }
         }
@@ -318,16 +296,12 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Fits the widths of a Columns range to the values in it, as Excel does, leaving out
+        /// Fits the widths of the range's columns to the values in it, as Excel does, leaving out
         /// cells merged across columns and columns with no values. The width is estimated from
         /// the length of the text and the font size.
         /// </summary>
         public object AutoFit()
         {
-            if (kind != Kind.Columns)
-            {
-                throw new NotSupportedException("The Excel stand-in fits columns only.");
-            }
             Dictionary<int, double> widths = new Dictionary<int, double>();
             foreach (Cell cell in Sheet.CellMap.Values)
             {

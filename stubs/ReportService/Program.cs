@@ -4,8 +4,7 @@
 // (ws.reports.example/RestService/RestServiceImpl.svc/insert_WR10_Report/new), keeping the uploaded
 // records in <data dir>/reports.json. A record already stored (same device, sn, test_number, date, time)
 // is counted as duplicated and not stored again.
-// Start: mono ReportService.exe [port (default 8089, 0 = any free port)] [data dir]
-// The data dir defaults to $WR10_SERVICE_DIR, else ./wr10-service. The first line printed names the port.
+// Start: mono ReportService.exe [port (default 8089)] [data dir (default ./wr10-service)]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,8 +28,7 @@ namespace ReportService
         static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8089;
-            string dir = args.Length > 1 ? args[1]
-                : Environment.GetEnvironmentVariable("WR10_SERVICE_DIR") ?? Path.Combine(Environment.CurrentDirectory, "wr10-service");
+            string dir = args.Length > 1 ? args[1] : "wr10-service";
             Directory.CreateDirectory(dir);
             storeFile = Path.Combine(dir, "reports.json");
 
@@ -39,7 +37,7 @@ namespace ReportService
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
-            Console.WriteLine("ReportService listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + ", data in " + storeFile);
+            Console.WriteLine("ReportService listening on 127.0.0.1:" + port + ", data in " + storeFile);
             Console.Out.Flush();
             while (true)
             {
@@ -74,31 +72,27 @@ namespace ReportService
                     string value;
                     if (headers.TryGetValue("Content-Length", out value) && int.TryParse(value, out int length) && length > 0)
                     {
-                        if (headers.TryGetValue("Expect", out value) && value.Equals("100-continue", StringComparison.OrdinalIgnoreCase))
-                        {
-                            Write(stream, "HTTP/1.1 100 Continue\r\n\r\n");
-                        }
                         body = new byte[length];
                         int got = 0, n;
                         while (got < length && (n = stream.Read(body, got, length - got)) > 0)
                             got += n;
                     }
 
-                    if (path == CheckPath && (line[0] == "GET" || line[0] == "HEAD"))
+                    if (path == CheckPath && line[0] == "GET")
                     {
                         Console.WriteLine(line[0] + " " + target);
-                        Answer(stream, "200 OK", "text/html; charset=utf-8", "<html><body>WR10 report service stand-in</body></html>", line[0] == "HEAD");
+                        Answer(stream, "200 OK", "text/html; charset=utf-8", "<html><body>WR10 report service stand-in</body></html>");
                     }
                     else if (path == InsertPath && line[0] == "POST")
                     {
                         string answer = Insert(Encoding.UTF8.GetString(body));
                         Console.WriteLine("POST " + target + " -> " + answer);
-                        Answer(stream, "200 OK", "application/json; charset=utf-8", answer, false);
+                        Answer(stream, "200 OK", "application/json; charset=utf-8", answer);
                     }
                     else
                     {
                         Console.WriteLine(line[0] + " " + target + " -> 404");
-                        Answer(stream, "404 Not Found", "text/plain; charset=utf-8", "not found", false);
+                        Answer(stream, "404 Not Found", "text/plain; charset=utf-8", "not found");
                     }
                 }
             }
@@ -114,11 +108,6 @@ namespace ReportService
             try
             {
                 records = JArray.Parse(json);
-                foreach (JToken t in records)
-                {
-                    if (t.Type != JTokenType.Object)
-                        throw new JsonException("element is not a WR10_Report object");
-                }
             }
             catch (Exception e)
             {
@@ -166,18 +155,11 @@ namespace ReportService
             return Encoding.ASCII.GetString(head.ToArray()).TrimEnd('\r', '\n');
         }
 
-        static void Answer(Stream stream, string status, string type, string text, bool headOnly)
+        static void Answer(Stream stream, string status, string type, string text)
         {
             byte[] data = Encoding.UTF8.GetBytes(text);
-            Write(stream, "HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
-            if (!headOnly)
-                stream.Write(data, 0, data.Length);
-            stream.Flush();
-        }
-
-        static void Write(Stream stream, string text)
-        {
-            byte[] data = Encoding.ASCII.GetBytes(text);
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + data.Length + "\r\nConnection: close\r\n\r\n");
+            stream.Write(head, 0, head.Length);
             stream.Write(data, 0, data.Length);
             stream.Flush();
         }

@@ -142,7 +142,7 @@ namespace WR10Device
 
         DateTime Clock()
         {
-            return DateTime.Now.AddSeconds(state.ClockOffsetSeconds);
+            return DateTime.Now.AddTicks(state.ClockOffsetTicks);
         }
 
         // Mode 3: s, min, h, day, weekday, month, yy; 2: weekday; 1: s, min, h; 0: day, weekday,
@@ -166,12 +166,13 @@ namespace WR10Device
         // Sets the clock offset.
         void WriteClock(byte[] d)
         {
-            DateTime t = Clock();
+            DateTime now = DateTime.Now;
+            DateTime t = now.AddTicks(state.ClockOffsetTicks);
             DateTime target;
             try
             {
                 if (d[0] == 0)
-                    target = new DateTime(2000 + d[6], d[5], d[3], t.Hour, t.Minute, t.Second);
+                    target = new DateTime(2000 + d[6], d[5], d[3]) + t.TimeOfDay;
                 else if (d[0] == 1)
                     target = new DateTime(t.Year, t.Month, t.Day, d[5], d[4], d[3]);
                 else
@@ -181,7 +182,7 @@ namespace WR10Device
             {
                 throw new DeviceError(PARAMETER);
             }
-            state.ClockOffsetSeconds = (target - DateTime.Now).TotalSeconds;
+            state.ClockOffsetTicks = (target - now).Ticks;
             state.ClockValid = true;
         }
 

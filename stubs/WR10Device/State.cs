@@ -35,7 +35,7 @@ namespace WR10Device
         public bool RfOn;
         public long RfSerial = 1234567890;
         public int CountryCode = 98;
-        public double ClockOffsetSeconds;
+        public long ClockOffsetTicks;
         public bool ClockValid;
         public int LcdContrast = 50;
         public string UniqueId = "WR10000001";
