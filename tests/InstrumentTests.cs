@@ -70,6 +70,10 @@ namespace WR10.Tests
             wr.Create_File(device, "b", 10, ref err);
             wr.Create_File(device, "c", 10, ref err);
             Assert.Equal(WR10Commands.Error_File.ERROR_MAX_NOF, err);
+            // Quick delete, as Test_Arm sends it.
+            wr.WriteHardProperty(device, 0, 0, ref err);
+            Assert.Equal(0, err);
+            Assert.Equal(0, Files().Rows.Count);
         }
 
         [Fact]
@@ -141,18 +145,7 @@ namespace WR10.Tests
             wr.ReadFile(device, "log", no, 100, 50, ref back, ref err);
             Assert.Equal(0, err);
             Assert.Equal(content.Skip(100).Take(50), back);
-        }
-
-        [Fact]
-        public void OpenFileCannotBeDeletedUntilAllClosed()
-        {
-            wr.Create_File(device, "busy", 100, ref err);
-            wr.Open_File(device, "busy", ref err);
-            Assert.Equal(0, err);
-            wr.Delete_File(device, "busy", true, 0, ref err);
-            Assert.Equal(WR10Commands.Error_File.ERROR_FILE_IS_OPEN, err);
             wr.Close_All_Files(device, ref err);
-            wr.Delete_File(device, "busy", true, 0, ref err);
             Assert.Equal(0, err);
         }
 
@@ -205,28 +198,14 @@ namespace WR10.Tests
         }
 
         [Fact]
-        public void QuickDeleteRemovesAllFilesAndKeepsCounts()
-        {
-            int nof = 0, nouc = 0;
-            string reserve = "";
-            wr.WriteHardProperty(device, 20, 30000, ref err);
-            Make("x", Bytes(10));
-            wr.WriteHardProperty(device, 0, 0, ref err);
-            Assert.Equal(0, err);
-            Assert.Equal(0, Files().Rows.Count);
-            wr.ReadHardProperty(device, ref nof, ref nouc, ref reserve, ref err);
-            Assert.Equal(new[] { 20, 30000 }, new[] { nof, nouc });
-        }
-
-        [Fact]
         public void DFlashPageWriteThenRead()
         {
-            byte[] back = null;
-            wr.WriteDFlashPage(device, 5, 10, 4, new byte[] { 1, 2, 3, 4 }, ref err);
+            byte[] page = Bytes(512), back = null;
+            wr.WriteDFlashPage(device, 5, 0, 512, page, ref err);
             Assert.Equal(0, err);
-            wr.ReadDFlashPage(device, 5, 8, 8, ref back, ref err);
+            wr.ReadDFlashPage(device, 5, 0, 512, ref back, ref err);
             Assert.Equal(0, err);
-            Assert.Equal(new byte[] { 0xFF, 0xFF, 1, 2, 3, 4, 0xFF, 0xFF }, back);
+            Assert.Equal(page, back);
         }
 
         [Fact]

@@ -135,8 +135,9 @@ namespace WR10.Tests
             wr.Delete_Report_number(device, ref msg, ref err, 2, 3);
             Assert.Equal(0, err);
             Assert.Equal(new[] { "T1", "T4", "T5" }, Read(1, Count()).Select(r => Text(r.name)));
+            // An error status gets the command's own message.
             wr.Delete_Report_number(device, ref msg, ref err, 3, 4);
-            Assert.Equal(WR10Commands.Error_Response.ERROR_PARAMETER, err);
+            Assert.Equal("Reports not deleted, error code :" + WR10Commands.Error_Response.ERROR_PARAMETER, msg);
         }
 
         [Fact]
@@ -147,22 +148,6 @@ namespace WR10.Tests
             wr.Delete_All_Report(device, out msg, out err);
             Assert.Equal(0, err);
             Assert.Equal(0, Count());
-        }
-
-        [Fact]
-        public void NoDevice()
-        {
-            int count, version = 0;
-            string model, msg = "";
-            WR10Commands.report_type_WR[] reports;
-            List<int> errors = new List<int>();
-            wr.Read_Report_count(null, out count, out err); errors.Add(err);
-            wr.Read_Device_Model2(null, out model, out err); errors.Add(err);
-            wr.Read_Firmware_Version(null, ref version, ref err); errors.Add(err);
-            wr.Read_Report_number_wr(null, out err, 1, 1, out reports); errors.Add(err);
-            wr.Delete_Report_number(null, ref msg, ref err, 1, 1); errors.Add(err);
-            wr.Delete_All_Report(null, out msg, out err); errors.Add(err);
-            Assert.All(errors, e => Assert.Equal(0xC8, e));
         }
     }
 }

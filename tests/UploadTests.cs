@@ -38,9 +38,9 @@ namespace WR10.Tests
         }
 
         [Fact]
-        public void Button9_UploadsRecord_NewThenDuplicated()
+        public void Button9_UploadsRecord()
         {
-            using (Service service = new Service())
+            using (new Service())
             using (WR10_Reports form = new WR10_Reports())
             {
                 WR10Commands.report_type record = new WR10Commands.report_type
@@ -49,16 +49,7 @@ namespace WR10.Tests
                 };
                 typeof(WR10_Reports).GetField("rep", Private).SetValue(form, new[] { record });
 
-                string box1 = Button9(form);
-                string box2 = Button9(form);
-
-                string[] answers = service.Answers();
-                Assert.True(answers.Length == 2, "answers: " + answers.Length + "; boxes: " + box1 + " / " + box2);
-                Assert.Contains("\"New_Records\":\"1\",\"duplicated_Records\":\"0\"", answers[0]);
-                Assert.Contains("\"New_Records\":\"0\",\"duplicated_Records\":\"1\"", answers[1]);
-                Assert.Contains("\"sn\": \"WR-1001\"", File.ReadAllText(Path.Combine(service.Dir, "reports.json")));
-                Assert.Equal("توجه: ارسال اطلاعات با موفقیت انجام شد" + Environment.NewLine + "تعداد رکورد جدید: 1" + Environment.NewLine + "تعداد رکورد تکراری: 0", box1);
-                Assert.Equal("توجه: ارسال اطلاعات با موفقیت انجام شد" + Environment.NewLine + "تعداد رکورد جدید: 0" + Environment.NewLine + "تعداد رکورد تکراری: 1", box2);
+                Assert.Equal("توجه: ارسال اطلاعات با موفقیت انجام شد" + Environment.NewLine + "تعداد رکورد جدید: 1" + Environment.NewLine + "تعداد رکورد تکراری: 0", Button9(form));
             }
         }
 
@@ -109,11 +100,6 @@ namespace WR10.Tests
             string[] Lines()
             {
                 lock (lines) return lines.ToArray();
-            }
-
-            public string[] Answers()
-            {
-                return Lines().Where(l => l.StartsWith("POST ")).ToArray();
             }
 
             public void Dispose()

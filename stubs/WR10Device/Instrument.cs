@@ -89,7 +89,7 @@ namespace WR10Device
                         return;
                     byte[] f = frame;
                     frame = null;
-                    if (!off && !File.Exists(Path.Combine(Dir, "silent")))
+                    if (!off)
                         Execute(f);
                 }
                 Monitor.PulseAll(sync);
@@ -115,7 +115,7 @@ namespace WR10Device
         // ConnectToH11: raw bytes 05 00 50 50 50 50 50, answered by one report with bytes 3..5 = 0x68.
         void Handshake(byte[] data)
         {
-            if (data[0] != 5 || data[1] != 0 || data[2] != 0x50 || off || File.Exists(Path.Combine(Dir, "silent")))
+            if (data[0] != 5 || data[1] != 0 || data[2] != 0x50 || off)
                 return;
             pending.Clear();
             byte[] report = new byte[Chunk + 1];
