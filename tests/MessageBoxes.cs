@@ -12,9 +12,10 @@ namespace WR10.Tests
     [CollectionDefinition("Message boxes")]
     public class MessageBoxes
     {
-        // Runs action; a message box shown meanwhile (or, with untilBox, after it, within 30 s) is
-        // closed and its text returned (null if none).
-        public static string Close(Action action, bool untilBox = false)
+        // Runs action; each message box shown meanwhile (or, with untilBox, after it, within 30 s) is
+        // closed, with answer's result for its text if given, and the texts are returned one a line
+        // (null if none).
+        public static string Close(Action action, bool untilBox = false, Func<string, DialogResult> answer = null)
         {
             string text = null;
             ManualResetEvent done = new ManualResetEvent(false);
@@ -29,8 +30,14 @@ namespace WR10.Tests
                         if (box != null)
                         {
                             FieldInfo msg = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            text = box.Text + ": " + (msg == null ? "" : msg.GetValue(box));
-                            box.Invoke(new Action(box.Close));
+                            string shown = box.Text + ": " + (msg == null ? "" : msg.GetValue(box));
+                            text = text == null ? shown : text + Environment.NewLine + shown;
+                            box.Invoke(new Action(() =>
+                            {
+                                if (answer != null)
+                                    box.DialogResult = answer(shown);
+                                box.Close();
+                            }));
                         }
                     }
                     catch (InvalidOperationException)
