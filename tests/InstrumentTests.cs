@@ -198,7 +198,7 @@ namespace WR10.Tests
         }
 
         [Fact]
-        public void DFlashPageWriteThenRead()
+        public void DFlashPageWriteThenReadThenFormat()
         {
             byte[] page = Bytes(512), back = null;
             wr.WriteDFlashPage(device, 5, 0, 512, page, ref err);
@@ -206,6 +206,13 @@ namespace WR10.Tests
             wr.ReadDFlashPage(device, 5, 0, 512, ref back, ref err);
             Assert.Equal(0, err);
             Assert.Equal(page, back);
+            Make("a", Bytes(10));
+            wr.Format_Dflash(device, ref err);
+            Assert.Equal(0, err);
+            Assert.Equal(0, Files().Rows.Count);
+            wr.ReadDFlashPage(device, 5, 0, 512, ref back, ref err);
+            Assert.Equal(0, err);
+            Assert.NotEqual(page, back);
         }
 
         [Fact]
@@ -229,6 +236,17 @@ namespace WR10.Tests
             Assert.Equal("2|2024/03/10|08:30:00|2024/03/11|09:31:01|2024/03/12|10:32:02", string.Join("|", type, dateUser, timeUser, dateApf, timeApf, dateLp, timeLp));
             wr.Read_Voltage(device, "status.txt", text.Length, ref voltage, ref date, ref time, ref err);
             Assert.Equal("0|12.60|2024/03/21|12:30:05", string.Join("|", err, voltage, date, time));
+        }
+
+        [Fact]
+        public void TurnOffThenNoAnswer()
+        {
+            int size = 0;
+            wr.Turn_Off(device, ref err);
+            Assert.Equal(0, err);
+            wr.ReadTimeOut = 300;
+            wr.ReadDFlashSize(device, ref size, ref err);
+            Assert.Equal(WR10Commands.Error_Response.ERROR__Receive_TIMEOUT, err);
         }
 
         [Fact]
