@@ -135,17 +135,19 @@ namespace WR10.Tests
         [Fact]
         public void UserProgramUploadEachOverload()
         {
-            // _old divides by count / 20480, so it needs at least 20480 bytes.
-            byte[] ui = Bytes(600), old = Bytes(20480 + 100), plain = Bytes(700);
+            byte[] ui = Bytes(600), old = Bytes(500), plain = Bytes(700);
             string path = Path.Combine(dir, "prog.bin");
             File.WriteAllBytes(path, ui);
             File.SetLastWriteTime(path, new DateTime(2024, 3, 21, 12, 30, 5));
             wr.WriteUserProgramData(device, "ui.bin", path, ui, 1, ref err, ref from, ref total, ref bar);
             Assert.Equal("0|ui.bin|600|20240321|123005|65536|V|1", Spec(1));
             wr.WriteUserProgramData_old(device, "old.bin", path, old, 2, ref err, ref from, ref total, ref bar);
-            Assert.Equal("0|old.bin|20580|20240321|123005|229376|V|2", Spec(2));
+            Assert.Equal("0|old.bin|500|20240321|123005|229376|V|2", Spec(2));
             wr.WriteUserProgramData(device, "plain.bin", plain, 3, ref err);
             Assert.Matches(@"^0\|plain\.bin\|700\|" + DateTime.Now.ToString("yyyyMMdd") + @"\|\d{6}\|393216\|V\|3$", Spec(3));
+            // Empty data writes nothing and says so.
+            wr.WriteUserProgramData(device, "none.bin", new byte[0], 1, ref err);
+            Assert.Equal(WR10Commands.Error_Response.ERROR_PARAMETER, err);
             byte[] image = File.ReadAllBytes(Path.Combine(dir, "userprog.bin"));
             Assert.Equal(ui, image.Skip(0x10000).Take(ui.Length));
             Assert.Equal(old, image.Skip(0x38000).Take(old.Length));

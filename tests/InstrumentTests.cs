@@ -121,6 +121,8 @@ namespace WR10.Tests
             wr.Empty_File(device, "data", ref err);
             Assert.Equal(0, err);
             Assert.Equal("0", Files().Rows[0]["Size"].ToString());
+            // Writing no content at all, with progress shown.
+            Make("none", new byte[0]);
         }
 
         [Fact]

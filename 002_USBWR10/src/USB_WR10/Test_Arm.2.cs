@@ -56,6 +56,7 @@ namespace USB_WR10
 						catch (Exception ex)
 						{
 							int num2 = (int)MessageBox.Show("Cannot read file from disk. Original error: " + ex.Message);
+							flag5 = false;
 						}
 						finally
 						{
@@ -66,9 +67,8 @@ namespace USB_WR10
 							}
 						}
 					}
-					// flag3 is true when the user cancelled the file dialog; a read failure inside
-					// the try still leaves flag3 false, so WriteFileBulk can run with Rbuff still
-					// null.
+					// flag3 is true when the user cancelled the file dialog or the chosen file could
+					// not be read, so WriteFileBulk runs only with the file's bytes.
 					flag3 = !flag5;
 				}
 				else
@@ -254,10 +254,9 @@ namespace USB_WR10
 					bool flag4 = num2 == WR10Commands.Error_Response.ErrNone;
 					if (flag4)
 					{
-						// The device bytes are decoded as ASCII, so any byte above 127 is written
-						// to disk as '?' rather than as its original value; the local copy is only
-						// byte-exact for 7-bit content.
-						value = Encoding.ASCII.GetString(Rbuffer);
+						// Latin-1 maps each byte to the character of the same value, and the
+						// writer below encodes it back, so the local copy is byte-exact.
+						value = Encoding.GetEncoding(28591).GetString(Rbuffer);
 						double totalSeconds = stopwatch.Elapsed.TotalSeconds;
 						string str = string.Format("{0:0.##}", totalSeconds);
 						int num3 = (int)MessageBox.Show(("خواندن  فایل با موفقیت انجام شد" + Environment.NewLine + "مدت زمان : " + str) + " ثانیه ", "توجه", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
@@ -300,7 +299,7 @@ namespace USB_WR10
 					// StreamWriter below can open the same path; without the Close the second open
 					// would fail with a sharing violation.
 					File.Create(strFilePath).Close();
-					StreamWriter streamWriter = new StreamWriter(strFilePath);
+					StreamWriter streamWriter = new StreamWriter(strFilePath, false, Encoding.GetEncoding(28591));
 					streamWriter.Write(value);
 					streamWriter.Close();
 					result = true;
@@ -375,7 +374,7 @@ namespace USB_WR10
 					bool flag6 = num2 == WR10Commands.Error_Response.ErrNone;
 					if (flag6)
 					{
-						value = Encoding.ASCII.GetString(Rbuffer);
+						value = Encoding.GetEncoding(28591).GetString(Rbuffer);
 						double totalSeconds = stopwatch.Elapsed.TotalSeconds;
 						string.Format("{0:0.##}", totalSeconds);
 					}
@@ -414,7 +413,7 @@ namespace USB_WR10
 						return result;
 					}
 					File.Create(strFilePath).Close();
-					StreamWriter streamWriter = new StreamWriter(strFilePath);
+					StreamWriter streamWriter = new StreamWriter(strFilePath, false, Encoding.GetEncoding(28591));
 					streamWriter.Write(value);
 					streamWriter.Close();
 					result = true;
@@ -472,9 +471,8 @@ namespace USB_WR10
 					if (flag4)
 					{
 						WR10Commands clsWR10Commands = new WR10Commands();
-						// Only the write timeout is set for this read; the read timeout keeps
-						// whatever default the command class uses.
 						clsWR10Commands.WriteTimeOut = Convert.ToInt32(this.txtWriteTimeout_ms.Text);
+						clsWR10Commands.ReadTimeOut = Convert.ToInt32(this.txtReadTimeOut_ms.Text);
 						this.SetStatus(this.lblFrom, "");
 						this.SetStatus(this.lblTotal, "");
 						Thread.Sleep(50);
@@ -504,14 +502,12 @@ namespace USB_WR10
 								bool flag8 = num2 == WR10Commands.Error_Response.ErrNone;
 								if (flag8)
 								{
-									// Each byte is mapped through Strings.Chr, which uses the
-									// system ANSI code page, so bytes above 127 may become
-									// different characters than in the ASCII path used by
-									// Read_data; repeated string concatenation here is quadratic
-									// in the buffer length.
+									// Each byte becomes the character of the same value, which the
+									// Latin-1 writer below saves back as that byte; repeated string
+									// concatenation here is quadratic in the buffer length.
 									for (int i = 0; i <= Rbuffer.Length - 1; i++)
 									{
-										text = text + Strings.Chr((int)Rbuffer[i]).ToString();
+										text = text + ((char)Rbuffer[i]).ToString();
 									}
 								}
 								else
@@ -556,7 +552,7 @@ namespace USB_WR10
 									}
 								}
 								File.Create(text3).Close();
-								StreamWriter streamWriter = new StreamWriter(text3);
+								StreamWriter streamWriter = new StreamWriter(text3, false, Encoding.GetEncoding(28591));
 								streamWriter.Write(text);
 								streamWriter.Close();
 								int num3 = (int)MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + text2.Trim().ToString()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
@@ -679,10 +675,8 @@ namespace USB_WR10
 					'2',
 					'3'
 				};
-				// IndexOfAny only checks that some character is 1, 2 or 3, so text like "12" or
-				// "1a" passes; Convert.ToByte below then throws on non-numeric text or values
-				// above 255.
-				bool flag2 = this.txtSetUP_Num.Text.IndexOfAny(anyOf) == -1;
+				// The text must be a single character, and that character 1, 2 or 3.
+				bool flag2 = this.txtSetUP_Num.Text.Trim().Length != 1 || this.txtSetUP_Num.Text.IndexOfAny(anyOf) == -1;
 				if (flag2)
 				{
 					int num = (int)MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);

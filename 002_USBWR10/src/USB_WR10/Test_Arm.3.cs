@@ -13,8 +13,8 @@ namespace USB_WR10
     {
         /// <summary>
         /// Advances progressBar1 by one step, with the bar's maximum taken from a fresh
-        /// WR10Commands instance's ReadTimeOut. Because val is a local set to 0 on every call, each
-        /// call sets Value to 1 rather than counting up.
+        /// WR10Commands instance's ReadTimeOut; each call counts up from the bar's current value
+        /// and stops at the maximum.
         /// </summary>
         public void prog_change()
         {
@@ -32,10 +32,10 @@ namespace USB_WR10
             }
             else
             {
-                // Maximum is set before Value. If Maximum were below 1, assigning Value = 1 would
-                // throw ArgumentOutOfRangeException.
+                // Maximum is set before Value, and Value is capped at it, since a Value past
+                // Maximum throws ArgumentOutOfRangeException.
                 progressBar1.Maximum = maxiVal;
-                val += 1;
+                val = Math.Min(progressBar1.Value + 1, maxiVal);
                 progressBar1.Value = val;
 
                 // These calls force an immediate repaint, and DoEvents pumps the message queue so

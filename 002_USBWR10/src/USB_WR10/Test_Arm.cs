@@ -50,11 +50,8 @@ namespace USB_WR10
                 MessageBox.Show("شماره برنامه تعیین نشده است !", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
             }
-            // This check passes when the text contains at least one '1', '2' or '3' anywhere, so
-            // "31" and "a1" both get through. Convert.ToByte below still parses the whole text and
-            // throws FormatException or OverflowException for anything that is not a number from 0
-            // to 255.
-            if (txtNOAPPRead.Text.IndexOfAny("123".ToCharArray()) == -1)
+            // The text must be a single character, and that character 1, 2 or 3.
+            if (txtNOAPPRead.Text.Trim().Length != 1 || txtNOAPPRead.Text.IndexOfAny("123".ToCharArray()) == -1)
             {
                 MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
@@ -182,7 +179,7 @@ namespace USB_WR10
             #endregion
             Thread.Sleep(100);
             int err = 0;
-            if (txt_UpNom.Text.IndexOfAny("123".ToCharArray()) == -1)
+            if (txt_UpNom.Text.Trim().Length != 1 || txt_UpNom.Text.IndexOfAny("123".ToCharArray()) == -1)
             {
                 MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
@@ -214,7 +211,7 @@ namespace USB_WR10
                 MessageBox.Show("شماره برنامه تعیین نشده است !", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
             }
-            if (txtNOAPPRead.Text.IndexOfAny("123".ToCharArray()) == -1)
+            if (txtNOAPPRead.Text.Trim().Length != 1 || txtNOAPPRead.Text.IndexOfAny("123".ToCharArray()) == -1)
             {
                 MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
@@ -228,12 +225,15 @@ namespace USB_WR10
             // date one character shorter than the eight-character form the read handler splits.
             string UPMDate = txtReadDateY.Text + txtReadDateM.Text + txtReadDateD.Text;
             string UPMTime = txtReadTimeH.Text + txtReadTimeM.Text + txtReadTimeS.Text;
-            // Size and start address must parse as whole numbers. Empty or non-numeric boxes throw
-            // FormatException, and none of this handler is inside a try block.
-            Int64 UPsize = Convert.ToInt64(txtReadSize.Text);
-            int UPsloc = Convert.ToInt32(txtStartAdd.Text);
-            // Convert.ToChar(string) needs exactly one character, so an empty or longer status box
-            // throws before any request is sent.
+            // Size and start address must parse as whole numbers and the status box must hold
+            // exactly one character; otherwise no request is sent.
+            Int64 UPsize;
+            int UPsloc;
+            if (!Int64.TryParse(txtReadSize.Text, out UPsize) || !int.TryParse(txtStartAdd.Text, out UPsloc) || txtStatus.Text.Length != 1)
+            {
+                MessageBox.Show("خطا در مقدار پارامترهای ورودی", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                return;
+            }
             Char UPstatus = Convert.ToChar(txtStatus.Text);
             // The checksum always goes to the device as zero from this form. The XOR value shown
             // by the read handler is not sent back.

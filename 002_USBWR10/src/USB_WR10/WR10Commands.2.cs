@@ -1659,8 +1659,8 @@ namespace USB_WR10
             long NumByteTo_Send = 0;                 /// Number of Bytes to Send in each slice of data
             long len_total = FileContent.Length;     /// total size of files in bytes 
             // Slice count is the ceiling of len_total / maxPacketSize; e.g. 1000 bytes with a
-            // maxPacketSize of 512 gives 2. It is used only to size the progress steps. An empty
-            // file gives 0 and would fail the division at the progress setup.
+            // maxPacketSize of 512 gives 2. It is used only to size the progress steps; an empty
+            // file gives 0, and the step is then 0.
             long num_of_slices = len_total / maxPacketSize;   /// 64Bytes * 8 Buffer Size Max Size of slice
                                                               ///// so total number of slices that will be sent to device
                                                               /// ---> if     len_total % MaxPacketSize == 0
@@ -1707,7 +1707,7 @@ namespace USB_WR10
             // bar maximum is that step times the slice count; e.g. 5000 bytes with 3 slices gives
             // a step of 1666 and a maximum of 4998, so the final value is set to the maximum
             // rather than accumulated.
-            int tmp_progbar = Convert.ToInt32(len_total / num_of_slices);
+            int tmp_progbar = Convert.ToInt32(len_total / Math.Max(num_of_slices, 1));
             int tmp_progbar_calc = tmp_progbar * Convert.ToInt32(num_of_slices);
             progbar.Maximum = tmp_progbar_calc;
             // The bar is advanced by one step before any data is sent, and the caller is expected

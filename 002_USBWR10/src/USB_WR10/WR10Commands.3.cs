@@ -561,12 +561,12 @@ namespace USB_WR10
             {
                 checksum ^= Response_frame[i];
             }
-            // On a checksum mismatch the method sets ErrXORRespond_Format but still returns true,
-            // so callers that only test the return value go on to parse the frame.
+            // On a checksum mismatch the method sets ErrXORRespond_Format and returns false, so
+            // callers do not parse the frame.
             if (Response_frame[Rec_len - 1] != checksum)
             {
                 Err = Error_Response.ErrXORRespond_Format;
-                Result = true;
+                Result = false;
                 return Result;
             }
 
@@ -1147,6 +1147,7 @@ namespace USB_WR10
                         // A successful first reply only acknowledges the command. The scan result
                         // arrives as a second report, read after the stream is reopened.
                         Check_Device_Connection(device, ref ErrNom);
+                        if (ErrNom != Error_Response.ErrNone) return;
 
                         Err = Error_Response.ErrNone;
 
@@ -1258,6 +1259,7 @@ namespace USB_WR10
                         ErrNom = Error_Response.ErrNone;
 
                         Check_Device_Connection(device, ref ErrNom);
+                        if (ErrNom != Error_Response.ErrNone) return;
 
                         Err = Error_Response.ErrNone;
 

@@ -492,17 +492,14 @@ namespace USB_WR10
         }
 
         /// <summary>
-        /// Both fields are placed at offset 0 and so share the same storage location.
+        /// The report records and the raw bytes are two separate arrays.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit)]
         public class USB_report_type
         {
-            [FieldOffset(0)]
             public complete_report_type[] strct = new complete_report_type[1000];
             /// <summary>
             /// 8 * 12500 = 100000 bytes.
             /// </summary>
-            [FieldOffset(0)]
             public byte[] array = new byte[(8 * 12500)];//100 KB
 
         }

@@ -330,12 +330,6 @@ namespace USB_WR10
                 {
                     if (check_Data_Receive_Validate(command_frame, Received_Buffer, ref Returned_Error_Value) == true)
                     {
-                        if (Returned_Error_Value != WR10Commands.Error_Response.ErrNone)
-                        {
-                            ErrNom = Returned_Error_Value;
-                            return;
-                        }
-
                         byte[] Receive_Data = get_Receive_Data(command_frame, Received_Buffer);
 
                         if (Received_Buffer[frame_data_offset + 1] == 0) // No Error Has been Occurred

@@ -43,7 +43,8 @@ namespace USB_WR10
 
 
             // With empty data, or a program number outside 1..3, the method returns without any
-            // I/O and leaves ErrNom as the caller passed it.
+            // I/O and with ErrNom set to ERROR_PARAMETER.
+            ErrNom = Error_Response.ERROR_PARAMETER;
             if (count > 0)
             {
                if (programno >= 1 && programno <= Max_Programs_Number)
@@ -75,7 +76,7 @@ namespace USB_WR10
 
                     int num_each_packet = 256;
 
-                    long bulk_size = (long) count / maxPacketSize;
+                    long bulk_size = Math.Max(1, (long) count / maxPacketSize);
 
 
                     int command_out = 10113;
@@ -262,8 +263,9 @@ namespace USB_WR10
             int count = filedata.Length;
 
 
-            // With empty data, or a program number outside 1..3, the method returns silently and
-            // ErrNom keeps its incoming value.
+            // With empty data, or a program number outside 1..3, the method returns with ErrNom
+            // set to ERROR_PARAMETER.
+            ErrNom = Error_Response.ERROR_PARAMETER;
             if (count > 0)
             {
                 if (programno >= 1 && programno <= Max_Programs_Number)

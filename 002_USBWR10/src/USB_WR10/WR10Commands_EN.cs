@@ -613,7 +613,7 @@ namespace USB_WR10
                                 c_hour = c_hour.PadLeft(2, '0');
                                 c_min = c_min.PadLeft(2, '0');
                                 c_sec = c_sec.PadLeft(2, '0');
-                                c_year = CY + c_year;
+                                c_year = CY + c_year.PadLeft(2, '0');
                                 c_month = c_month.PadLeft(2, '0');
                                 c_date = c_date.PadLeft(2, '0');
                                 // Weekday values outside 0 to 6 fall through and are returned as
@@ -674,7 +674,7 @@ namespace USB_WR10
                                 c_date = ReqData[2].ToString();
                                 c_day = ReqData[3].ToString();
 
-                                c_year = CY + c_year;
+                                c_year = CY + c_year.PadLeft(2, '0');
                                 c_month = c_month.PadLeft(2, '0');
                                 c_date = c_date.PadLeft(2, '0');
                                 if ((c_day == "0"))
@@ -1198,8 +1198,8 @@ namespace USB_WR10
 
                 byte no_of_user_programs = 3;//it takes values from one to three
                 // Nothing is sent when the data is empty or the slot number is outside 1 to 3, and
-                // ErrNom keeps whatever value the caller passed in. Outside this range start_add
-                // would also stay 0.
+                // ErrNom is then ERROR_PARAMETER. Outside this range start_add would also stay 0.
+                ErrNom = Error_Response.ERROR_PARAMETER;
                 if (size_of_file_to_be_written > 0 && programno >= 1 && programno <= no_of_user_programs)
                 {
                 

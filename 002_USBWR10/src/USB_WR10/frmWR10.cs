@@ -54,10 +54,8 @@ namespace USB_WR10
             }
 
             char[] myChars1 = {'1','2','3'};
-            // This check only requires that at least one of the characters 1, 2 or 3 appears
-            // somewhere in the text. Convert.ToByte below still has to parse the whole text as a
-            // number from 0 to 255, or it throws.
-            if (txtNOAPPRead.Text.IndexOfAny(myChars1) == -1)
+            // The text must be a single character, and that character 1, 2 or 3.
+            if (txtNOAPPRead.Text.Trim().Length != 1 || txtNOAPPRead.Text.IndexOfAny(myChars1) == -1)
             {
                 MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
@@ -69,10 +67,15 @@ namespace USB_WR10
             // fixed-width values. For example, "12", "3" and "4" give "1234", not "120304".
             string loc_CreateDate = txtReadDateY.Text + txtReadDateM.Text + txtReadDateD.Text;
             string loc_CreateTime = txtReadTimeH.Text + txtReadTimeM.Text + txtReadTimeS.Text;
-            // Convert.ToInt64, ToInt32 and ToChar throw on empty or non-numeric text. ToChar also
-            // needs exactly one character. None of these calls are inside a try block.
-            long loc_APPSize = Convert.ToInt64(txtReadSize.Text);
-            int loc_APPStartAddress = Convert.ToInt32(txtStartAdd.Text);
+            // Size and start address must be numbers and the status a single character; otherwise
+            // nothing is sent.
+            long loc_APPSize;
+            int loc_APPStartAddress;
+            if (!long.TryParse(txtReadSize.Text, out loc_APPSize) || !int.TryParse(txtStartAdd.Text, out loc_APPStartAddress) || txtStatus.Text.Length != 1)
+            {
+                MessageBox.Show("خطا در مقدار پارامترهای ورودی", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                return;
+            }
             char loc_APPStatus = Convert.ToChar(txtStatus.Text);
             // Security is always sent as 0 from this form.
             byte loc_APPSecurity = 0;
@@ -493,6 +496,7 @@ namespace USB_WR10
                 catch (Exception exc1)
                 {
                     MessageBox.Show("Cannot read file from disk. Original error: " + exc1.Message);
+                    return;
                 }
                 finally
                 {

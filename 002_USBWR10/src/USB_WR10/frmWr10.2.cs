@@ -68,10 +68,9 @@ namespace USB_WR10
             }
             else if (ErrCode == (int)Error_Response.ErrNone) // if no error occured
             {
-                // ASCII decoding turns every byte above 127 into '?', so this save keeps 7-bit
-                // text only. The offset and page reads use Strings.Chr instead, which maps each
-                // byte through the ANSI code page.
-                strData = System.Text.Encoding.ASCII.GetString(RetByte);
+                // Latin-1 maps each byte to the character of the same value, and the writer below
+                // encodes it back, so the saved file holds the device bytes unchanged.
+                strData = System.Text.Encoding.GetEncoding(28591).GetString(RetByte);
 
                 TimeSpan ts = stopWatch.Elapsed;
                 double timeInSec = ts.TotalSeconds;
@@ -109,10 +108,10 @@ namespace USB_WR10
             }
 
             // File.Create followed by Close creates the file or truncates it to zero length before
-            // the writer opens it. The StreamWriter then writes the text using its default
-            // encoding.
+            // the writer opens it. The StreamWriter then writes the text as Latin-1, one byte per
+            // character.
             File.Create(strFilePath).Close();
-            StreamWriter sw = new StreamWriter(strFilePath);
+            StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.GetEncoding(28591));
             sw.Write(strData);
             sw.Close();
             return true;
@@ -175,7 +174,7 @@ namespace USB_WR10
             {
                 // A successful read shows no dialog here, unlike Read_data, so repeated calls do
                 // not stop for a message each time.
-                strData = System.Text.Encoding.ASCII.GetString(RetByte);
+                strData = System.Text.Encoding.GetEncoding(28591).GetString(RetByte);
             }
             else if (ErrCode == (int)Error_File.ERROR_FILE_IS_OPEN)
             {
@@ -206,7 +205,7 @@ namespace USB_WR10
 
 
             File.Create(strFilePath).Close();
-            StreamWriter sw = new StreamWriter(strFilePath);
+            StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.GetEncoding(28591));
             sw.Write(strData);
             sw.Close();
             return true;
@@ -282,12 +281,12 @@ namespace USB_WR10
                 }
                 else if (ErrCode == (int)Error_Response.ErrNone)
                 {
-                    // Each byte becomes one character through Strings.Chr, so all 256 byte values
-                    // survive into the string. Appending in a loop builds a new string on every
-                    // byte.
+                    // Each byte becomes the character of the same value, so all 256 byte values
+                    // survive into the string and the Latin-1 writer below. Appending in a loop
+                    // builds a new string on every byte.
                     for (int i = 0; i <= RetByte.Length - 1; i++)
                     {
-                        strData = strData + Microsoft.VisualBasic.Strings.Chr((int)RetByte[i]).ToString();
+                        strData = strData + ((char)RetByte[i]).ToString();
                     }
                 }
                 else if (ErrCode == (int)Error_File.ERROR_FILE_ISNOT_OPEN)
@@ -318,7 +317,7 @@ namespace USB_WR10
                     return;
                 }
                 File.Create(strFilePath).Close();
-                StreamWriter sw = new StreamWriter(strFilePath);
+                StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.GetEncoding(28591));
                 sw.Write(strData);
                 sw.Close();
                 MessageBox.Show("Read Data Successfully" + "\r\n" + "فایلی با نام" + "\r\n" + strSelectedField.Trim().ToString() + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "ایجاد شد");
@@ -435,11 +434,9 @@ namespace USB_WR10
                 MessageBox.Show("شماره برنامه تعیین نشده است !", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
             }
-            // The check passes if the text contains a '1', '2' or '3' anywhere, so "13" or "x2"
-            // also get through. Convert.ToByte then throws on anything that is not a number from 0
-            // to 255.
+            // The text must be a single character, and that character 1, 2 or 3.
             char[] c = new char[] { '1', '2', '3' };
-            if (txtSetUP_Num.Text.IndexOfAny(c) == -1)
+            if (txtSetUP_Num.Text.Trim().Length != 1 || txtSetUP_Num.Text.IndexOfAny(c) == -1)
             {
                 MessageBox.Show("شماره برنامه تعیین شده معتبر نمی باشد !", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
@@ -609,7 +606,7 @@ namespace USB_WR10
                 {
                     for (int i = 0; i <= RetByte.Length - 1; i++)
                     {
-                        strData = strData + Microsoft.VisualBasic.Strings.Chr((int)RetByte[i]).ToString();
+                        strData = strData + ((char)RetByte[i]).ToString();
                     }
                 }
                 else if (ErrCode == (int)Error_File.ERROR_FILE_ISNOT_OPEN)
@@ -642,7 +639,7 @@ namespace USB_WR10
                     return;
                 }
                 File.Create(strFilePath).Close();
-                StreamWriter sw = new StreamWriter(strFilePath);
+                StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.GetEncoding(28591));
                 sw.Write(strData);
                 sw.Close();
                 MessageBox.Show("Read Data Successfully" + "\r\n" + "فایلی با نام" + "\r\n" + strSelectedField + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "ایجاد شد");
