@@ -225,11 +225,12 @@ namespace USB_WR10
             // date one character shorter than the eight-character form the read handler splits.
             string UPMDate = txtReadDateY.Text + txtReadDateM.Text + txtReadDateD.Text;
             string UPMTime = txtReadTimeH.Text + txtReadTimeM.Text + txtReadTimeS.Text;
-            // Size and start address must parse as whole numbers and the status box must hold
-            // exactly one character; otherwise no request is sent.
+            // Size and start address must parse as whole numbers, the status box must hold exactly
+            // one character, and date and time need at least 8 and 6 characters; otherwise no
+            // request is sent.
             Int64 UPsize;
             int UPsloc;
-            if (!Int64.TryParse(txtReadSize.Text, out UPsize) || !int.TryParse(txtStartAdd.Text, out UPsloc) || txtStatus.Text.Length != 1)
+            if (!Int64.TryParse(txtReadSize.Text, out UPsize) || !int.TryParse(txtStartAdd.Text, out UPsloc) || txtStatus.Text.Length != 1 || UPMDate.Length < 8 || UPMTime.Length < 6)
             {
                 MessageBox.Show("خطا در مقدار پارامترهای ورودی", "Error", MessageBoxButtons.OK,MessageBoxIcon.Error,MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;

@@ -67,11 +67,11 @@ namespace USB_WR10
             // fixed-width values. For example, "12", "3" and "4" give "1234", not "120304".
             string loc_CreateDate = txtReadDateY.Text + txtReadDateM.Text + txtReadDateD.Text;
             string loc_CreateTime = txtReadTimeH.Text + txtReadTimeM.Text + txtReadTimeS.Text;
-            // Size and start address must be numbers and the status a single character; otherwise
-            // nothing is sent.
+            // Size and start address must be numbers, the status a single character, and date and
+            // time at least 8 and 6 characters; otherwise nothing is sent.
             long loc_APPSize;
             int loc_APPStartAddress;
-            if (!long.TryParse(txtReadSize.Text, out loc_APPSize) || !int.TryParse(txtStartAdd.Text, out loc_APPStartAddress) || txtStatus.Text.Length != 1)
+            if (!long.TryParse(txtReadSize.Text, out loc_APPSize) || !int.TryParse(txtStartAdd.Text, out loc_APPStartAddress) || txtStatus.Text.Length != 1 || loc_CreateDate.Length < 8 || loc_CreateTime.Length < 6)
             {
                 MessageBox.Show("خطا در مقدار پارامترهای ورودی", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
                 return;
