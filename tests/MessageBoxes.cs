@@ -7,14 +7,15 @@ using Xunit;
 
 namespace WR10.Tests
 {
-    // Tests whose code ends in a message box run one at a time: the box is looked up among all
-    // open forms, so a box of another test must not be taken for it.
-    [CollectionDefinition("Message boxes")]
+    // Tests whose code ends in a message box run one at a time, after the others: the box is looked
+    // up among all open forms, so a box of another test must not be taken for it, and the report
+    // window selects the instrument registered last.
+    [CollectionDefinition("Message boxes", DisableParallelization = true)]
     public class MessageBoxes
     {
-        // Runs action; each message box shown meanwhile (or, with untilBox, after it, within 30 s) is
-        // closed, with answer's result for its text if given, and the texts are returned one a line
-        // (null if none).
+        // Runs action; each message box or common dialog shown meanwhile (or, with untilBox, after
+        // it, within 30 s) is closed, with answer's result for its text if given, and the texts are
+        // returned one a line (null if none).
         public static string Close(Action action, bool untilBox = false, Func<string, DialogResult> answer = null)
         {
             string text = null;
@@ -26,7 +27,7 @@ namespace WR10.Tests
                     Thread.Sleep(100);
                     try
                     {
-                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "DialogForm");
                         if (box != null)
                         {
                             FieldInfo msg = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);

@@ -3,15 +3,20 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using HidSharp;
 using Newtonsoft.Json;
 using USB_WR10;
+using WR10_Report;
 using Xunit;
 
 namespace WR10.Tests
 {
     // The report commands and tables of 001_WR10Report, called as WR10_Reports calls them, against
     // the stand-in instrument; every test gets a fresh instrument.
+    [Collection("Message boxes")]
     public class ReportTests : IDisposable
     {
         readonly string dir = Path.Combine(Path.GetTempPath(), "wr10-reports-" + Guid.NewGuid().ToString("N"));
@@ -127,6 +132,95 @@ namespace WR10.Tests
                 tables[1].Rows.Cast<DataRow>().Select(row => row["Winding"] + "/" + row["R Measured"]));
         }
 
+        // Posts to the window's thread, as the context of Application.Run does (Mono's
+        // WindowsFormsSynchronizationContext posts to the thread that first made one).
+        sealed class FormContext : SynchronizationContext
+        {
+            readonly Control control;
+
+            public FormContext(Control control)
+            {
+                this.control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                control.BeginInvoke(d, new object[] { state });
+            }
+        }
+
+        // Runs test on a shown WR10_Reports (it selects the instrument registered last), whose
+        // workers end on this thread; closing it stops its polling.
+        static void OnForm(Action<WR10_Reports> test)
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            WR10_Reports form = new WR10_Reports();
+            form.Show();
+            SynchronizationContext.SetSynchronizationContext(new FormContext(form));
+            try
+            {
+                test(form);
+            }
+            finally
+            {
+                form.Close();
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
+
+        static T Field<T>(WR10_Reports form, string name)
+        {
+            return (T)typeof(WR10_Reports).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        // Clicks a button's handler, answering each message box or dialog with OK, and pumps the
+        // window's messages until its workers are done; returns the texts of the boxes.
+        static string Click(WR10_Reports form, string handler)
+        {
+            string boxes = MessageBoxes.Close(() => typeof(WR10_Reports).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { null, EventArgs.Empty }), false, text => DialogResult.OK);
+            for (int i = 0; i < 500 && (!Field<Button>(form, "button4").Enabled || Field<PictureBox>(form, "pBWait").Visible); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return boxes;
+        }
+
+        [Fact]
+        public void ReadRange_NonNumericEntryGetsMessage()
+        {
+            PutReports(3);
+            OnForm(form =>
+            {
+                Field<TextBox>(form, "txtRepFrom").Text = "a";
+                Field<TextBox>(form, "txtRepTo").Text = "2";
+                Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "button4_Click"));
+                Assert.True(Field<Button>(form, "button4").Enabled);
+            });
+        }
+
+        // Read all, sort the master grid by name (T3, T2, T1), select the first row, export.
+        [Fact]
+        public void ExportSelected_FromSortedGridWritesTheSelectedReport()
+        {
+            PutReports(3);
+            // The export ends by showing its folder through the explorer stand-in.
+            string explorer = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs", "explorer"));
+            Environment.SetEnvironmentVariable("PATH", explorer + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+            OnForm(form =>
+            {
+                Assert.Null(Click(form, "button2_Click"));
+                DataGridView grid = Field<DataGridView>(form, "DgvMaster");
+                grid.Sort(grid.Columns["Name"], System.ComponentModel.ListSortDirection.Descending);
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = dir;
+                Click(form, "button5_Click");
+            });
+            Assert.Equal(new[] { "WR10-R_T3_Site 3_2024-03-04-10-00-00.xlsx" }, Directory.GetFiles(dir, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName));
+        }
+
         [Fact]
         public void DeleteRange()
         {
@@ -138,6 +232,19 @@ namespace WR10.Tests
             // An error status gets the command's own message.
             wr.Delete_Report_number(device, ref msg, ref err, 3, 4);
             Assert.Equal("Reports not deleted, error code :" + WR10Commands.Error_Response.ERROR_PARAMETER, msg);
+        }
+
+        [Fact]
+        public void DeleteRange_NonNumericEntryGetsMessage()
+        {
+            PutReports(3);
+            OnForm(form =>
+            {
+                Field<TextBox>(form, "txtRepFromDel").Text = "x";
+                Field<TextBox>(form, "txtRepToDel").Text = "2";
+                Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "btnDeleteReport_Click"));
+            });
+            Assert.Equal(3, Count());
         }
 
         [Fact]

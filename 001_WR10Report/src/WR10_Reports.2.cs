@@ -15,12 +15,13 @@ namespace WR10_Report
         public void ExportToExcel2(DataTable[] mdt, WR10Commands.report_type_WR rp, string excelFilePath = null, int Repindex = 0)
         {
             int Headerrow = 10;//initial header row number(8 for test result and 10 for other report)
+            Excel.Application xlApp = null;
             try
             {
                 // An exception thrown here goes to the outer handler, so no workbook is created
                 // and the user only sees a message.
                 if (mdt == null || mdt.Length == 0) throw new Exception("ExportToExcel: Null or empty input table!\n");
-                var xlApp = new Excel.Application();
+                xlApp = new Excel.Application();
                 xlApp.Workbooks.Add();
 
                 Excel._Worksheet xlWorkSheet = xlApp.ActiveSheet;
@@ -123,7 +124,8 @@ namespace WR10_Report
                 int colnum = rp.num_of_windings + 1;
                 colnum /= 2;
                 int rowNo = 0;
-                if (!string.IsNullOrEmpty(excelFilePath))
+                // The LV table and the formatting are written whether the workbook is saved or
+                // shown; only the save below needs the path.
                 {
                     try
                     {
@@ -155,9 +157,7 @@ namespace WR10_Report
                         // rows, HV occupies rows 10–16, LV is labelled on row 18 and its header is
                         // on row 19.
                         int row_place_start2 = mdt[0].Rows.Count + Headerrow + 3;
-                        // The second table is only read on the save path, so saving needs mdt to
-                        // hold at least two tables. When nothing is saved, only the HV table is
-                        // written.
+                        // The second table is read here, so mdt must hold at least two tables.
                         WriteTable(xlWorkSheet, mdt[1], row_place_start2);
 
                         Excel.Range c12 = xlWorkSheet.Cells[row_place_start1, col_place_start1] as Excel.Range;
@@ -301,10 +301,17 @@ namespace WR10_Report
                         // both tables.
                         xlWorkSheet.Range[xlWorkSheet.Cells[Headerrow, 1], xlWorkSheet.Cells[row_place_end2, 8]].Columns[2].Borders[Excel.XlBordersIndex.xlEdgeLeft].Weight = 2.0;
 
-                        xlWorkSheet.SaveAs(excelFilePath);
-                        // Excel is closed only after a successful save. If any step above throws,
-                        // the handler below runs instead.
-                        xlApp.Quit();
+                        if (!string.IsNullOrEmpty(excelFilePath))
+                        {
+                            xlWorkSheet.SaveAs(excelFilePath);
+                            xlApp.Quit();
+                        }
+                        else
+                        {
+                            // Without a path the workbook is left open and visible for the user, and
+                            // Excel is not quit.
+                            xlApp.Visible = true;
+                        }
 
 
 
@@ -312,20 +319,17 @@ namespace WR10_Report
                     catch (Exception ex)
                     {
                         // This message appears for any failure in the formatting block as well as
-                        // for the save itself, including a missing second table.
+                        // for the save itself, including a missing second table. Excel is quit, so
+                        // no hidden instance stays running.
+                        xlApp.Quit();
                         MessageBox.Show("ExportToExcel: Excel file could not be saved! Check filepath.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     }
-                }
-                else
-                {
-                    // Without a path the workbook is left open and visible for the user, and Excel
-                    // is not quit.
-                    xlApp.Visible = true;
                 }
 
             }
             catch (Exception ex)
             {
+                if (xlApp != null) xlApp.Quit();
                 MessageBox.Show("ExportToExcel: \n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }

@@ -26,10 +26,11 @@ namespace WR10_Report
     {
         public void ExportToExcel( DataTable[] mdt, string excelFilePath = null, int Repindex = 0)
         {
+            Excel.Application xlApp = null;
             try
             {
                 if (mdt == null || mdt.Length == 0) throw new Exception("ExportToExcel: Null or empty input table!\n");
-                var xlApp = new Excel.Application();
+                xlApp = new Excel.Application();
                 xlApp.Workbooks.Add();
 
                 Excel._Worksheet xlWorkSheet = xlApp.ActiveSheet;
@@ -52,6 +53,7 @@ namespace WR10_Report
                     }
                     catch (Exception ex)
                     {
+                        xlApp.Quit();
                         MessageBox.Show("ExportToExcel: Excel file could not be saved! Check filepath.\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                     }
                 }
@@ -62,6 +64,7 @@ namespace WR10_Report
             }
             catch (Exception ex)
             {
+                if (xlApp != null) xlApp.Quit();
                 MessageBox.Show("ExportToExcel: \n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
         }
@@ -92,14 +95,17 @@ namespace WR10_Report
             if (DgvMaster.CurrentRow == null)
                 return;
 
-            // The grid can hold rows with no matching entry in rep_wr10, so out-of-range rows are
-            // ignored instead of indexing past the array.
-            if (DgvMaster.CurrentRow.Index > rep_wr10.Length - 1 || DgvMaster.CurrentRow.Index<0)
+            // The report number in the "No" column, less the first number read, is the index into
+            // rep_wr10, whatever order the grid is sorted in. The grid can hold rows with no
+            // matching entry in rep_wr10, so out-of-range rows are ignored instead of indexing
+            // past the array.
+            int index = Convert.ToInt32(DgvMaster.CurrentRow.Cells["No"].Value) - g_from_index;
+            if (index > rep_wr10.Length - 1 || index<0)
                 return;
 
             WR10Commands wr = new WR10Commands();
             DataTable[] mdt = new DataTable[2];
-            mdt = wr.GetdetailDataTable(rep_wr10[DgvMaster.CurrentRow.Index]);
+            mdt = wr.GetdetailDataTable(rep_wr10[index]);
 
             // GetdetailDataTable's result is read as two tables: index 0 feeds Dgvdetail and index
             // 1 feeds Dgvdetail_Lv.
@@ -243,7 +249,7 @@ namespace WR10_Report
             };
             worker.RunWorkerCompleted += (obj, e2) =>
             {
-                WorkerCompleted("");
+                WorkerCompleted(Path.GetDirectoryName(saveFileDialog1.FileName));
             };
 
             worker.RunWorkerAsync();
@@ -282,14 +288,6 @@ namespace WR10_Report
                    + rep.minute.ToString().PadLeft(2, '0') + "-"
                    + rep.second.ToString().PadLeft(2, '0');
 
-                
-                // One counter serves every collision, so suffixes keep rising across the batch: a
-                // second and a third clash give "_1" and "_2", even for different names.
-                if (l_str.Any(str => str.Equals(filename)))
-                {
-                    filename += "_" + nameindex.ToString();
-                    nameindex++;
-                }
 
                 // The list includes char 0, so NUL padding left in the name and location arrays is
                 // stripped here as well. Escaping keeps characters such as '\' and '|' from being
@@ -298,6 +296,14 @@ namespace WR10_Report
                 var sRemoveInvalidCharsReg = new Regex(string.Format("[{0}]", Regex.Escape(sInvalidFileNameChars)));
                 filename = sRemoveInvalidCharsReg.Replace(filename, "");
 
+                // The cleaned name is compared with the cleaned names already used. One counter
+                // serves every collision, so suffixes keep rising across the batch: a second and a
+                // third clash give "_1" and "_2", even for different names.
+                if (l_str.Any(str => str.Equals(filename)))
+                {
+                    filename += "_" + nameindex.ToString();
+                    nameindex++;
+                }
 
                 l_str.Add(filename);
 
@@ -318,7 +324,6 @@ namespace WR10_Report
 
             pBWait.Visible = false;
 
-            // With an empty path, explorer gets an empty quoted argument.
             string argument = "/open, \"" + filePath + "\"";
             System.Diagnostics.Process.Start("explorer.exe", argument);
         }
@@ -395,17 +400,17 @@ namespace WR10_Report
 
             DataTable[] Mdts = new DataTable[DgvMaster.SelectedRows.Count];
 
-            // The shrinking offset only lines up if rows are deleted in ascending index order, so
-            // the list is sorted here rather than taken in selection order.
-            var selectedRows = DgvMaster.SelectedRows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).OrderBy(row => row.Index).ToList();
+            // The shrinking offset only lines up if rows are deleted in ascending report number
+            // order, so the list is sorted here rather than taken in selection or grid order.
+            var selectedRows = DgvMaster.SelectedRows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow).OrderBy(row => Convert.ToInt32(row.Cells["No"].Value)).ToList();
 
             int j = 1;
             foreach (DataGridViewRow row in selectedRows)
             {
-                // Row indexes are 0-based and offset by g_from_index, while j falls by one per
-                // deleted row, so each later row maps one number lower. With g_from_index 1 and
-                // rows 2 and 5 selected, the numbers sent are 3, then 5.
-                int index = row.Index + j + g_from_index - 1;
+                // Each row's report number is in its "No" column, while j falls by one per
+                // deleted row, so each later row maps one number lower. With reports 3 and 6
+                // selected, the numbers sent are 3, then 5.
+                int index = Convert.ToInt32(row.Cells["No"].Value) + j - 1;
                 int no_row = Convert.ToInt32(index);
                 wr10.Delete_Report_number(device, ref msgerr, ref err, Convert.ToInt32(no_row), Convert.ToInt32(no_row));
                 j--;
@@ -482,7 +487,7 @@ namespace WR10_Report
                 HttpContent contentPost = new StringContent(text, Encoding.UTF8, "application/json");
                 
                 // .Result blocks this worker thread until the POST completes. A non-success status
-                // code shows no message.
+                // code gets the error message with the status code.
                 var httpResponse = httpClient.PostAsync(url, contentPost).Result;
                 string apiResponse = string.Empty;
                 if (httpResponse.IsSuccessStatusCode)
@@ -505,6 +510,10 @@ namespace WR10_Report
                         string err = restponse_j.Error;
                         MessageBox.Show("ارسال اطلاعات با خطا مواجه شد"+ Environment.NewLine + err, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     }
+                }
+                else
+                {
+                    MessageBox.Show("ارسال اطلاعات با خطا مواجه شد"+ Environment.NewLine + "Error code :" + (int)httpResponse.StatusCode, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 }
             }
             catch (Exception er)

@@ -255,14 +255,13 @@ namespace WR10_Report
 
         private void Zenremex_Click(object sender, EventArgs e)
         {
-            // Polling is paused around select_Device so the timer thread does not reselect the
-            // device during this call.
+            // Polling is paused around select_Device and the count read so the timer thread does
+            // not reselect the device or send commands during them.
             Timer3.Enabled = false;
             Thread.Sleep(100);
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
             cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
-            Timer3.Enabled = true;
             Thread.Sleep(100);
             int err = 0;
             int val = 0;
@@ -272,6 +271,7 @@ namespace WR10_Report
             Thread.Sleep(50);
             cmd.Read_Report_count(device, out val, out err);
             Thread.Sleep(100);
+            Timer3.Enabled = true;
             SetStatus(txtReportCount, val.ToString());
             if (err != WR10Commands.Error_Response.ErrNone)
             {
@@ -279,8 +279,6 @@ namespace WR10_Report
                     Msb_ErrConnection(err);
                 else if (err == WR10Commands.Error_Response.ERROR_DeviceSelected)
                 {
-                    System.Windows.Forms.MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + err.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-
                     System.Windows.Forms.MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + err.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 }
                 else
@@ -335,9 +333,9 @@ namespace WR10_Report
             }
 
 
-            // The accepted range is from ≤ to ≤ report count. Text that is not numeric makes
-            // Convert.ToInt32 throw FormatException.
-            if (string.IsNullOrEmpty(txtRepFromDel.Text.Trim()) || string.IsNullOrEmpty(txtRepToDel.Text.Trim()))
+            // The accepted range is from ≤ to ≤ report count. Text that is not a whole number gets
+            // the same message as an empty box, so Convert.ToInt32 below only sees numbers.
+            if (string.IsNullOrEmpty(txtRepFromDel.Text.Trim()) || string.IsNullOrEmpty(txtRepToDel.Text.Trim()) || !int.TryParse(txtRepFromDel.Text, out _) || !int.TryParse(txtRepToDel.Text, out _))
             {
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
                    + Environment.NewLine, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -483,7 +481,8 @@ namespace WR10_Report
                 return;
             }
 
-            if (string.IsNullOrEmpty(txtRepTo.Text.Trim()) || string.IsNullOrEmpty(txtRepFrom.Text.Trim()))
+            // Text that is not a whole number gets the same message as an empty box.
+            if (string.IsNullOrEmpty(txtRepTo.Text.Trim()) || string.IsNullOrEmpty(txtRepFrom.Text.Trim()) || !int.TryParse(txtRepTo.Text, out _) || !int.TryParse(txtRepFrom.Text, out _))
             {
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
                    + Environment.NewLine, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
@@ -637,12 +636,18 @@ namespace WR10_Report
             // An ErrXORRespond_Format result restarts the whole read through button4_Click, up to
             // 3 times. global_try is raised after button4_Click returns, which happens as soon as
             // the new worker starts. global_errCount only grows and feeds the on-screen error
-            // counter.
+            // counter. The groups are enabled and the wait image hidden first, because an early
+            // return of button4_Click does not do it; a read that starts disables them again.
             if (gl_ErrN == WR10Commands.Error_Response.ErrXORRespond_Format && global_try < 3)
             {
                 global_errCount++;
 
                 txtErrCount.Text = global_errCount.ToString();
+                groupBox1.Enabled = true;
+                groupBox2.Enabled = true;
+                groupBox3.Enabled = true;
+                groupBox21.Enabled = true;
+                pBWait.Visible = false;
                 button4_Click(sender, e);
                 global_try++;
                 return;
@@ -740,10 +745,10 @@ namespace WR10_Report
 
             foreach (DataGridViewRow row in sortedRows)
             {
-                int index = row.Index;
+                // The report number in the "No" column, less the first number read, is the index
+                // into rep_wr10, so a grid sorted by a column header still gives the selected reports.
+                int index = Convert.ToInt32(row.Cells["No"].Value) - g_from_index;
 
-                // The grid row index is used directly as an index into rep_wr10. The rows of
-                // DgvMaster must therefore stay in the same order and count as rep_wr10.
                 temp_wr10[j] = rep_wr10[index];
                 j++;
             }
