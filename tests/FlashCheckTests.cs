@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using HidSharp;
 using USB_WR10;
 using Xunit;
 
@@ -20,14 +18,10 @@ namespace WR10.Tests
         {
             byte[] shipped = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(typeof(Test_Arm).Assembly.Location), "RFiles", "test data.txt"));
             string boxes;
-            using (Test_Arm form = new Test_Arm())
+            using (Form form = FormTests.Shown(new Test_Arm(), device))
             {
-                form.Show();
-                ComboBox list = (ComboBox)typeof(Test_Arm).GetField("cmbDeviceList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                list.SelectedIndex = DeviceList.Local.GetHidDevices().ToList().IndexOf(device);
                 // Yes to "all files will be deleted", no to deleting the test files at the end.
-                boxes = MessageBoxes.Close(() => typeof(Test_Arm).GetMethod("btnAutoCheck_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form, new object[] { null, EventArgs.Empty }), false, text => text.Contains("تمامی فایل ها حذف") ? DialogResult.Yes : DialogResult.No);
+                boxes = MessageBoxes.Close(() => FormTests.Call(form, "btnAutoCheck_Click", null, EventArgs.Empty), false, text => text.Contains("تمامی فایل ها حذف") ? DialogResult.Yes : DialogResult.No);
             }
             foreach (string name in new[] { "test1", "test2", "test9", "test10" })
             {

@@ -13,17 +13,18 @@ namespace WR10.Tests
     [Collection("Message boxes")]
     public class FormTests : InstrumentFixture
     {
-        static object Call(Form form, string method, params object[] args)
+        internal static object Call(Form form, string method, params object[] args)
         {
             return form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
         }
 
-        static T Field<T>(Form form, string name)
+        internal static T Field<T>(Form form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        Form Shown(Form form)
+        // Shows the window with the test's instrument selected.
+        internal static Form Shown(Form form, HidDevice device)
         {
             form.Show();
             Field<ComboBox>(form, "cmbDeviceList").SelectedIndex = DeviceList.Local.GetHidDevices().ToList().IndexOf(device);
@@ -36,7 +37,7 @@ namespace WR10.Tests
             byte[] content = Enumerable.Range(0, 256).Select(b => (byte)b).ToArray();
             Make("bin", content);
             foreach (Form form in new Form[] { new frmWR10(), new Test_Arm() })
-                using (Shown(form))
+                using (Shown(form, device))
                 {
                     Call(form, "btnReadFileProperty_Click", null, EventArgs.Empty);
                     string path = Path.Combine(dir, form.Name);
@@ -51,7 +52,7 @@ namespace WR10.Tests
         public void UserProgramBoxesRefuseBadInput()
         {
             const string badNumber = "شماره برنامه تعیین شده معتبر نمی باشد", badValue = "خطا در مقدار پارامترهای ورودی";
-            using (Form form = Shown(new frmWR10()))
+            using (Form form = Shown(new frmWR10(), device))
             {
                 Field<TextBox>(form, "txtNOAPPRead").Text = "12";
                 Assert.Contains(badNumber, MessageBoxes.Close(() => Call(form, "btnWriteUserProgramSpecification_Click", null, EventArgs.Empty)));
@@ -60,7 +61,7 @@ namespace WR10.Tests
                 Field<TextBox>(form, "txtSetUP_Num").Text = "1a";
                 Assert.Contains(badNumber, MessageBoxes.Close(() => Call(form, "btnSetUserProgramStatus_Click", null, EventArgs.Empty)));
             }
-            using (Form form = Shown(new Test_Arm()))
+            using (Form form = Shown(new Test_Arm(), device))
             {
                 Field<TextBox>(form, "txtNOAPPRead").Text = "31";
                 Assert.Contains(badNumber, MessageBoxes.Close(() => Call(form, "btnReadUserProgramSpecification_Click", null, EventArgs.Empty)));

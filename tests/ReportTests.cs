@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using HidSharp;
@@ -168,18 +167,12 @@ namespace WR10.Tests
             }
         }
 
-        static T Field<T>(WR10_Reports form, string name)
-        {
-            return (T)typeof(WR10_Reports).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         // Clicks a button's handler, answering each message box or dialog with OK, and pumps the
         // window's messages until its workers are done; returns the texts of the boxes.
         static string Click(WR10_Reports form, string handler)
         {
-            string boxes = MessageBoxes.Close(() => typeof(WR10_Reports).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form, new object[] { null, EventArgs.Empty }), false, text => DialogResult.OK);
-            for (int i = 0; i < 500 && (!Field<Button>(form, "button4").Enabled || Field<PictureBox>(form, "pBWait").Visible); i++)
+            string boxes = MessageBoxes.Close(() => FormTests.Call(form, handler, null, EventArgs.Empty), false, text => DialogResult.OK);
+            for (int i = 0; i < 500 && (!FormTests.Field<Button>(form, "button4").Enabled || FormTests.Field<PictureBox>(form, "pBWait").Visible); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -193,10 +186,10 @@ namespace WR10.Tests
             PutReports(3);
             OnForm(form =>
             {
-                Field<TextBox>(form, "txtRepFrom").Text = "a";
-                Field<TextBox>(form, "txtRepTo").Text = "2";
+                FormTests.Field<TextBox>(form, "txtRepFrom").Text = "a";
+                FormTests.Field<TextBox>(form, "txtRepTo").Text = "2";
                 Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "button4_Click"));
-                Assert.True(Field<Button>(form, "button4").Enabled);
+                Assert.True(FormTests.Field<Button>(form, "button4").Enabled);
             });
         }
 
@@ -211,11 +204,11 @@ namespace WR10.Tests
             OnForm(form =>
             {
                 Assert.Null(Click(form, "button2_Click"));
-                DataGridView grid = Field<DataGridView>(form, "DgvMaster");
+                DataGridView grid = FormTests.Field<DataGridView>(form, "DgvMaster");
                 grid.Sort(grid.Columns["Name"], System.ComponentModel.ListSortDirection.Descending);
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
-                Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = dir;
+                FormTests.Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = dir;
                 Click(form, "button5_Click");
             });
             Assert.Equal(new[] { "WR10-R_T3_Site 3_2024-03-04-10-00-00.xlsx" }, Directory.GetFiles(dir, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName));
@@ -240,8 +233,8 @@ namespace WR10.Tests
             PutReports(3);
             OnForm(form =>
             {
-                Field<TextBox>(form, "txtRepFromDel").Text = "x";
-                Field<TextBox>(form, "txtRepToDel").Text = "2";
+                FormTests.Field<TextBox>(form, "txtRepFromDel").Text = "x";
+                FormTests.Field<TextBox>(form, "txtRepToDel").Text = "2";
                 Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "btnDeleteReport_Click"));
             });
             Assert.Equal(3, Count());
