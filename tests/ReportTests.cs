@@ -13,7 +13,7 @@ using Xunit;
 
 namespace WR10.Tests
 {
-    // The report commands and tables of 001_WR10Report, called as WR10_Reports calls them, against
+    // The report commands and tables of WR10_Report, called as WR10_Reports calls them, against
     // the stand-in instrument; every test gets a fresh instrument.
     [Collection("Message boxes")]
     public class ReportTests : IDisposable
