@@ -139,12 +139,12 @@ namespace WR10_Report
         private void DgvMaster_CellClick(object sender, DataGridViewCellEventArgs e)
         {
         }
-        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        private void WR10_Reports_FormClosed(object sender, FormClosedEventArgs e)
         {
             // The timer is stopped so it doesn't fire against a closed form.
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
         }
-        private void button3_Click(object sender, EventArgs e)
+        private void btnDeleteSelected_Click(object sender, EventArgs e)
         {
             if (DgvMaster.SelectedRows.Count < 1)
             {
@@ -182,7 +182,7 @@ namespace WR10_Report
 
             worker.RunWorkerAsync();
         }
-        private void button6_Click(object sender, EventArgs e)
+        private void btnTestExport_Click(object sender, EventArgs e)
         {
             WR10Commands wr = new WR10Commands();
 
@@ -216,7 +216,7 @@ namespace WR10_Report
 
             pBWait.Visible = false;
         }
-        private void button7_Click(object sender, EventArgs e)
+        private void btnTestExportBackground_Click(object sender, EventArgs e)
         {
             WR10Commands wr = new WR10Commands();
 
@@ -331,9 +331,9 @@ namespace WR10_Report
         
         private void WorkerDoWork_DeleteFromTo(object sender, EventArgs e)
         {
-            // Timer3 is stopped while the device is in use and switched back on along both exit
+            // ConnectionTimer is stopped while the device is in use and switched back on along both exit
             // paths.
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             string y = "";
             WR10Commands wr10 = new WR10Commands();
             wr10.select_Device(USB_HID_Name, ref device, ref y, ref P_id, ref V_id);
@@ -360,18 +360,18 @@ namespace WR10_Report
                 flagDisconnect = true;
                 Msb_ErrConnection_InsideThread(err);
 
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
 
                 return;
             }
-            Timer3.Enabled = true;
+            ConnectionTimer.Enabled = true;
         }
 
         private void Worker_DeleteFromToCompleted(object sender, EventArgs e)
         {
             // The list is read back from the device first. If the delete failed, the grid is then
             // cleared, so the disconnect branch has to come after the re-read.
-            button2_Click(sender, e);
+            btnReadAll_Click(sender, e);
 
             groupBox1.Enabled = true;
             groupBox2.Enabled = true;
@@ -392,7 +392,7 @@ namespace WR10_Report
         private void WorkerDoWork_DeleteSelection(object sender, EventArgs e)
         {
             WR10Commands wr10 = new WR10Commands();
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             string y = "";
             wr10.select_Device(USB_HID_Name, ref device, ref y, ref P_id, ref V_id);
             int err = 0;
@@ -421,7 +421,7 @@ namespace WR10_Report
                     flagDisconnect = true;
                     Msb_ErrConnection_InsideThread(err);
 
-                    Timer3.Enabled = true;
+                    ConnectionTimer.Enabled = true;
 
                     return;
                 }
@@ -551,7 +551,7 @@ namespace WR10_Report
             DgvMaster.Height = defh;
         }
 
-        private void button8_Click(object sender, EventArgs e)
+        private void btnSampleRows_Click(object sender, EventArgs e)
         {
             WR10Commands.report_type[] report_Info_1 = new WR10Commands.report_type[2];
             WR10Commands.report_type[] report_Info_2 = new WR10Commands.report_type[3];
@@ -591,7 +591,7 @@ namespace WR10_Report
 
             }
         }
-        private void button9_Click(object sender, EventArgs e)
+        private void btnUpload_Click(object sender, EventArgs e)
         {
             groupBox1.Enabled = false;
             groupBox2.Enabled = false;
@@ -635,7 +635,7 @@ namespace WR10_Report
             }
         }
 
-        private void button10_Click(object sender, EventArgs e)
+        private void btnUnpackRecord_Click(object sender, EventArgs e)
         {
             // An 18-byte buffer with set values at offsets 0, 4, 8 and 10 is parsed by FromBytes;
             // all other bytes are zero.
@@ -648,9 +648,9 @@ namespace WR10_Report
             data1.FromBytes(b_arr);
         }
         
-        private void button2_Click(object sender, EventArgs e)
+        private void btnReadAll_Click(object sender, EventArgs e)
         {
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             string msgConnection = "";
             WR10Commands wr = new WR10Commands();
 
@@ -669,20 +669,20 @@ namespace WR10_Report
             if (err == WR10Commands.Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(err);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
             if (err != WR10Commands.Error_Response.ErrNone)
             {
                 MessageBox.Show("Error reading the number of device logs"+ Environment.NewLine + "Error code :" + err.ToString() +Environment.NewLine + " Check the connection of the device to the computer by cable" + Environment.NewLine + "Press the power button once and try again" + Environment.NewLine + "If the error repeats, disconnect the cable and connect it again" + Environment.NewLine + "If the error occurs again, turn the device off and on and run the program again", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
             Thread.Sleep(100);
 
-            // The range boxes are filled with 1 and the report count before button4_Click runs.
+            // The range boxes are filled with 1 and the report count before btnRead_Click runs.
             SetStatus(txtRepTo, logCount.ToString());
             SetStatus(txtRepFrom, "1");
 
@@ -695,7 +695,7 @@ namespace WR10_Report
                 DgvMaster.DataSource = null;
                 DgvMaster.Refresh();
 
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
             
@@ -706,21 +706,21 @@ namespace WR10_Report
             from = Convert.ToInt32(txtRepFrom.Text);
             to = Convert.ToInt32(txtRepTo.Text);
 
-            button4_Click(sender, e);
+            btnRead_Click(sender, e);
         }
 
         private void btnReadFirmwareVersion_Click(object sender, EventArgs e)
         {
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             Thread.Sleep(100);
             string msgConnection = "";
             WR10Commands wr10 = new WR10Commands();
 
 
             wr10.select_Device(USB_HID_Name, ref device, ref msgConnection, ref P_id, ref V_id);
-            // Timer3 is back on before the version is read, unlike the report commands, which keep
+            // ConnectionTimer is back on before the version is read, unlike the report commands, which keep
             // it off until they finish.
-            Timer3.Enabled = true;
+            ConnectionTimer.Enabled = true;
 
             Thread.Sleep(100);
             int err = 0;

@@ -43,7 +43,7 @@ namespace WR10_Report
         public int detailGrid_DefaultYOffset = 173;
 
         public int g_from_index, g_to_index;
-        System.Timers.Timer Timer3 = new System.Timers.Timer();
+        System.Timers.Timer ConnectionTimer = new System.Timers.Timer();
         private string Curr_DeviceModel = "";
         public bool flagDisconnect = false, flagDisconnect2 = true;
         public bool show_Waiting = false;
@@ -55,19 +55,19 @@ namespace WR10_Report
         internal GroupBox groupBox3;
         internal Button Zenremex;
         internal TextBox txtReportCount;
-        private Button button5;
+        private Button btnExportSelected;
         private Button button1;
         private DataGridView DgvMaster;
         private SaveFileDialog saveFileDialog1;
         private GroupBox groupBox2;
-        private Button button6;
+        private Button btnTestExport;
         private PictureBox pBWait;
-        private Button button7;
-        private Button button8;
+        private Button btnTestExportBackground;
+        private Button btnSampleRows;
         private FolderBrowserDialog folderBrowserDialog1;
-        private Button button9;
+        private Button btnUpload;
         private Label lblDevModel;
-        private Button button10;
+        private Button btnUnpackRecord;
         internal TextBox txterr;
         internal TextBox txtErrCount;
         private DataGridView Dgvdetail;
@@ -77,14 +77,14 @@ namespace WR10_Report
         internal TextBox txtFirmwareVersion;
         private Button btnReadFirmwareVersion;
         internal GroupBox groupBox21;
-        private Button button2;
+        private Button btnReadAll;
         internal Label label130;
-        private Button button4;
+        private Button btnRead;
         internal TextBox txtRepTo;
         internal Label label129;
         internal TextBox txtRepFrom;
         internal GroupBox groupBox1;
-        private Button button3;
+        private Button btnDeleteSelected;
         private Button btnDeleteAllReports;
         private Button btnDeleteReport;
         internal Label label3;
@@ -96,9 +96,9 @@ namespace WR10_Report
         {
             InitializeComponent();
 
-            Timer3.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
+            ConnectionTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
             // The timer interval is 1000 ms, so the connection label is refreshed once a second.
-            Timer3.Interval = 1000; //number in milisecounds 
+            ConnectionTimer.Interval = 1000; //number in milisecounds 
         }
 
         private void OnTimedEvent(Object source, System.Timers.ElapsedEventArgs e)
@@ -111,7 +111,7 @@ namespace WR10_Report
             // This runs on a thread-pool thread every second. Handlers that talk to the device
             // turn the timer off first, so the poll skips and does not call select_Device at the
             // same moment.
-            if (!Timer3.Enabled)
+            if (!ConnectionTimer.Enabled)
                 return;
 
             string Curr_Device = "";
@@ -200,14 +200,14 @@ namespace WR10_Report
 
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void WR10_Reports_Load(object sender, EventArgs e)
         {
             // This turns off the WinForms cross-thread check. The workers read and write controls
-            // (txtRepFrom, txterr, Timer3) directly from the background thread.
+            // (txtRepFrom, txterr, ConnectionTimer) directly from the background thread.
             CheckForIllegalCrossThreadCalls = false;
             // The designer height is captured at load as the default master grid height.
             masterGrid_DefaultHeight = DgvMaster.Height;
-            Timer3.Enabled = true;
+            ConnectionTimer.Enabled = true;
             RefreshConnectionState();
         }
 
@@ -247,7 +247,7 @@ namespace WR10_Report
             }
             catch { }
         }
-        private void Timer3_Tick(object sender, EventArgs e)
+        private void Timer4_Tick(object sender, EventArgs e)
         {
 
         }
@@ -257,7 +257,7 @@ namespace WR10_Report
         {
             // Polling is paused around select_Device and the count read so the timer thread does
             // not reselect the device or send commands during them.
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             Thread.Sleep(100);
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
@@ -271,7 +271,7 @@ namespace WR10_Report
             Thread.Sleep(50);
             cmd.Read_Report_count(device, out val, out err);
             Thread.Sleep(100);
-            Timer3.Enabled = true;
+            ConnectionTimer.Enabled = true;
             SetStatus(txtReportCount, val.ToString());
             if (err != WR10Commands.Error_Response.ErrNone)
             {
@@ -289,7 +289,7 @@ namespace WR10_Report
 
         private void btnDeleteReport_Click(object sender, EventArgs e)
         {
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
 
             string Curr_Device = "";
             // Range deletes and range reads build the command object with WriteTimeOut and
@@ -298,17 +298,17 @@ namespace WR10_Report
             cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
 
             int err = 0;
-            int errN = 0;
+            int reportCount = 0;
 
             Thread.Sleep(50);
             // The device count is read first, so the range can be checked against the reports that
             // actually exist.
-            cmd.Read_Report_count(device, out errN, out err);
+            cmd.Read_Report_count(device, out reportCount, out err);
             if (err == WR10Commands.Error_Response.Err_Stream_Write)
             {
 
                 Msb_ErrConnection(err);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
             else if (err != WR10Commands.Error_Response.ErrNone)
@@ -319,16 +319,16 @@ namespace WR10_Report
                  + "If the error repeats, disconnect the cable and connect it again" + Environment.NewLine
                 + "If the error occurs again, turn the device off and on and run the program again"
                 , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
             Thread.Sleep(100);
 
             // An empty device ends here, before the entries are checked.
-            if (errN == 0)
+            if (reportCount == 0)
             {
                 System.Windows.Forms.MessageBox.Show("No record found", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
@@ -339,15 +339,15 @@ namespace WR10_Report
             {
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
                    + Environment.NewLine, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
-            else if (errN < Convert.ToInt32(txtRepToDel.Text))
+            else if (reportCount < Convert.ToInt32(txtRepToDel.Text))
             {
 
-                System.Windows.Forms.MessageBox.Show("Please check your entries" + Environment.NewLine + "Total number of reports:" + errN.ToString()
+                System.Windows.Forms.MessageBox.Show("Please check your entries" + Environment.NewLine + "Total number of reports:" + reportCount.ToString()
              , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
@@ -355,14 +355,14 @@ namespace WR10_Report
             {
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
           , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
             DialogResult dlg = System.Windows.Forms.MessageBox.Show("Do you want the reports to be deleted?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (dlg != DialogResult.Yes)
             {              
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
                 return;
             }
 
@@ -393,7 +393,7 @@ namespace WR10_Report
             DialogResult dlg = System.Windows.Forms.MessageBox.Show("Do you want to delete all reports?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
             if (dlg != DialogResult.Yes)
                 return;
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
 
             string Curr_Device = "";
             WR10Commands cmd = new WR10Commands();
@@ -407,17 +407,17 @@ namespace WR10_Report
             {
                 if (err == WR10Commands.Error_Response.Err_Stream_Write)
                 {
-                    Timer3.Enabled = true;
+                    ConnectionTimer.Enabled = true;
                     Msb_ErrConnection(err);
                 }
                 else if (err == WR10Commands.Error_Response.ERROR_DeviceSelected)
                 {
-                    Timer3.Enabled = true;
+                    ConnectionTimer.Enabled = true;
                     System.Windows.Forms.MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + err.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
                 }
                 else
                 {
-                    Timer3.Enabled = true;
+                    ConnectionTimer.Enabled = true;
                     Msb_ErrConnection(err);
                 }
             }
@@ -426,19 +426,19 @@ namespace WR10_Report
                 // The master grid is emptied only after the device reports success.
                 DgvMaster.DataSource = null;
                 DgvMaster.Refresh();
-                Timer3.Enabled = true;
+                ConnectionTimer.Enabled = true;
             }
            
         }
 
 
-        private void button4_Click(object sender, EventArgs e)
+        private void btnRead_Click(object sender, EventArgs e)
         {
 
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             // The button is disabled to stop a second read from starting. Every early return below
             // enables it again, as does the completion handler.
-            button4.Enabled = false;
+            btnRead.Enabled = false;
 
 
             string Curr_Device = "";
@@ -446,17 +446,17 @@ namespace WR10_Report
             cmd.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
 
             int err = 0;
-            int errN = 0;
+            int reportCount = 0;
             // Clearing rep_wr10 before a new read makes a failed read leave nothing for export.
             rep_wr10 = null;
 
             Thread.Sleep(50);
-            cmd.Read_Report_count(device, out errN, out err);
+            cmd.Read_Report_count(device, out reportCount, out err);
             if (err == WR10Commands.Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(err);
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
             }
 
@@ -467,17 +467,17 @@ namespace WR10_Report
                     + "If the error repeats, disconnect the cable and connect it again" + Environment.NewLine
                     + "If the error occurs again, turn the device off and on and run the program again"
                    , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
             }
             Thread.Sleep(100);
-            if (errN == 0)
+            if (reportCount == 0)
             {
                 System.Windows.Forms.MessageBox.Show("No record found", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
             }
 
@@ -487,18 +487,18 @@ namespace WR10_Report
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
                    + Environment.NewLine, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
 
             }
-            else if (errN < Convert.ToInt32(txtRepTo.Text))
+            else if (reportCount < Convert.ToInt32(txtRepTo.Text))
             {
-                System.Windows.Forms.MessageBox.Show("Please check your entries" + Environment.NewLine + "Total number of reports:" + errN.ToString()
+                System.Windows.Forms.MessageBox.Show("Please check your entries" + Environment.NewLine + "Total number of reports:" + reportCount.ToString()
              , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
 
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
             }
 
@@ -506,8 +506,8 @@ namespace WR10_Report
             {
                 System.Windows.Forms.MessageBox.Show("Please check your entries"
           , "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
-                Timer3.Enabled = true;
-                button4.Enabled = true;
+                ConnectionTimer.Enabled = true;
+                btnRead.Enabled = true;
                 return;
             }
 
@@ -539,7 +539,7 @@ namespace WR10_Report
             int err = 0;
             gl_ErrN = 0;
             WR10Commands cmd = new WR10Commands();
-            Timer3.Enabled = false;
+            ConnectionTimer.Enabled = false;
             int from = Convert.ToInt32(txtRepFrom.Text);
             int to = Convert.ToInt32(txtRepTo.Text);
             List<WR10Commands.report_type_WR[]> mm = new List<WR10Commands.report_type_WR[]>();
@@ -624,8 +624,8 @@ namespace WR10_Report
                 else
                 {
                     Msb_ErrConnection(err);
-                    Timer3.Enabled = true;
-                    button4.Enabled = true;
+                    ConnectionTimer.Enabled = true;
+                    btnRead.Enabled = true;
                     return;
 
                 }
@@ -633,11 +633,11 @@ namespace WR10_Report
         }
         private void Worker_showRptCompleted(object sender, EventArgs e, DataTable mdt)
         { 
-            // An ErrXORRespond_Format result restarts the whole read through button4_Click, up to
-            // 3 times. global_try is raised after button4_Click returns, which happens as soon as
+            // An ErrXORRespond_Format result restarts the whole read through btnRead_Click, up to
+            // 3 times. global_try is raised after btnRead_Click returns, which happens as soon as
             // the new worker starts. global_errCount only grows and feeds the on-screen error
             // counter. The groups are enabled and the wait image hidden first, because an early
-            // return of button4_Click does not do it; a read that starts disables them again.
+            // return of btnRead_Click does not do it; a read that starts disables them again.
             if (gl_ErrN == WR10Commands.Error_Response.ErrXORRespond_Format && global_try < 3)
             {
                 global_errCount++;
@@ -648,7 +648,7 @@ namespace WR10_Report
                 groupBox3.Enabled = true;
                 groupBox21.Enabled = true;
                 pBWait.Visible = false;
-                button4_Click(sender, e);
+                btnRead_Click(sender, e);
                 global_try++;
                 return;
             }
@@ -687,8 +687,8 @@ namespace WR10_Report
                 }
             }
 
-            button4.Enabled = true;
-            Timer3.Enabled = true;
+            btnRead.Enabled = true;
+            ConnectionTimer.Enabled = true;
             groupBox1.Enabled = true;
             groupBox2.Enabled = true;
             groupBox3.Enabled = true;
@@ -709,7 +709,7 @@ namespace WR10_Report
         }
 
 
-        private void button5_Click(object sender, EventArgs e)
+        private void btnExportSelected_Click(object sender, EventArgs e)
         {
             // With no loaded reports the export ends silently, without a message.
             if (rep_wr10 == null)

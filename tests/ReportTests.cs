@@ -172,7 +172,7 @@ namespace WR10.Tests
         static string Click(WR10_Reports form, string handler)
         {
             string boxes = MessageBoxes.Close(() => FormTests.Call(form, handler, null, EventArgs.Empty), false, text => DialogResult.OK);
-            for (int i = 0; i < 500 && (!FormTests.Field<Button>(form, "button4").Enabled || FormTests.Field<PictureBox>(form, "pBWait").Visible); i++)
+            for (int i = 0; i < 500 && (!FormTests.Field<Button>(form, "btnRead").Enabled || FormTests.Field<PictureBox>(form, "pBWait").Visible); i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
@@ -188,8 +188,8 @@ namespace WR10.Tests
             {
                 FormTests.Field<TextBox>(form, "txtRepFrom").Text = "a";
                 FormTests.Field<TextBox>(form, "txtRepTo").Text = "2";
-                Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "button4_Click"));
-                Assert.True(FormTests.Field<Button>(form, "button4").Enabled);
+                Assert.Equal("Error: Please check your entries" + Environment.NewLine, Click(form, "btnRead_Click"));
+                Assert.True(FormTests.Field<Button>(form, "btnRead").Enabled);
             });
         }
 
@@ -203,13 +203,13 @@ namespace WR10.Tests
             Environment.SetEnvironmentVariable("PATH", explorer + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             OnForm(form =>
             {
-                Assert.Null(Click(form, "button2_Click"));
+                Assert.Null(Click(form, "btnReadAll_Click"));
                 DataGridView grid = FormTests.Field<DataGridView>(form, "DgvMaster");
                 grid.Sort(grid.Columns["Name"], System.ComponentModel.ListSortDirection.Descending);
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
                 FormTests.Field<FolderBrowserDialog>(form, "folderBrowserDialog1").SelectedPath = dir;
-                Click(form, "button5_Click");
+                Click(form, "btnExportSelected_Click");
             });
             Assert.Equal(new[] { "WR10-R_T3_Site 3_2024-03-04-10-00-00.xlsx" }, Directory.GetFiles(dir, "*.xlsx", SearchOption.AllDirectories).Select(Path.GetFileName));
         }

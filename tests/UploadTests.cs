@@ -53,10 +53,10 @@ namespace WR10.Tests
             }
         }
 
-        // Clicks button9 and waits for the worker to end; the message box it ends in is closed and its text returned.
+        // Clicks btnUpload and waits for the worker to end; the message box it ends in is closed and its text returned.
         static string Button9(WR10_Reports form)
         {
-            string text = MessageBoxes.Close(() => typeof(WR10_Reports).GetMethod("button9_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty }), true);
+            string text = MessageBoxes.Close(() => typeof(WR10_Reports).GetMethod("btnUpload_Click", Private).Invoke(form, new object[] { null, EventArgs.Empty }), true);
             GroupBox groupBox1 = (GroupBox)typeof(WR10_Reports).GetField("groupBox1", Private).GetValue(form);
             for (int i = 0; i < 250 && !groupBox1.Enabled; i++)
             {
