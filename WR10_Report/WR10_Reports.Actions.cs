@@ -104,8 +104,7 @@ namespace WR10_Report
                 return;
 
             WR10Commands wr = new WR10Commands();
-            DataTable[] mdt = new DataTable[2];
-            mdt = wr.GetdetailDataTable(rep_wr10[index]);
+            DataTable[] mdt = wr.GetdetailDataTable(rep_wr10[index]);
 
             // GetdetailDataTable's result is read as two tables: index 0 feeds Dgvdetail and index
             // 1 feeds Dgvdetail_Lv.
@@ -195,8 +194,7 @@ namespace WR10_Report
                 rep[i] = wr.getreport_type(d, i);
             }
 
-            DataTable[] Mdts = new DataTable[1];
-            Mdts = wr.GetReportDataTables_test();
+            DataTable[] Mdts = wr.GetReportDataTables_test();
 
             saveFileDialog1.FileName = "WR10_Report_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
             saveFileDialog1.Filter = "Excel files (*.xlsx)|*.xlsx";
@@ -229,8 +227,7 @@ namespace WR10_Report
                 rep[i] = wr.getreport_type(d, i);
             }
 
-            DataTable[] Mdts = new DataTable[1];
-            Mdts = wr.GetReportDataTables_test();
+            DataTable[] Mdts = wr.GetReportDataTables_test();
 
             saveFileDialog1.FileName = "WR10_Report_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
             saveFileDialog1.Filter = "Excel files (*.xlsx)|*.xlsx";
@@ -334,9 +331,9 @@ namespace WR10_Report
             // ConnectionTimer is stopped while the device is in use and switched back on along both exit
             // paths.
             ConnectionTimer.Enabled = false;
-            string y = "";
+            string Curr_Device = "";
             WR10Commands wr10 = new WR10Commands();
-            wr10.select_Device(USB_HID_Name, ref device, ref y, ref P_id, ref V_id);
+            wr10.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
 
             int err = 0;
             string msgerr = "";
@@ -352,7 +349,7 @@ namespace WR10_Report
 
             // err and msgerr come back through ref; any value other than ErrNone is treated as a
             // lost connection.
-            wr10.Delete_Report_number(device, ref msgerr, ref err, Convert.ToInt32(from), Convert.ToInt32(to));
+            wr10.Delete_Report_number(device, ref msgerr, ref err, from, to);
 
             Thread.Sleep(50);
             if (err != WR10Commands.Error_Response.ErrNone)
@@ -393,8 +390,8 @@ namespace WR10_Report
         {
             WR10Commands wr10 = new WR10Commands();
             ConnectionTimer.Enabled = false;
-            string y = "";
-            wr10.select_Device(USB_HID_Name, ref device, ref y, ref P_id, ref V_id);
+            string Curr_Device = "";
+            wr10.select_Device(USB_HID_Name, ref device, ref Curr_Device, ref P_id, ref V_id);
             int err = 0;
             string msgerr = "";
 
@@ -411,8 +408,7 @@ namespace WR10_Report
                 // deleted row, so each later row maps one number lower. With reports 3 and 6
                 // selected, the numbers sent are 3, then 5.
                 int index = Convert.ToInt32(row.Cells["No"].Value) + j - 1;
-                int no_row = Convert.ToInt32(index);
-                wr10.Delete_Report_number(device, ref msgerr, ref err, Convert.ToInt32(no_row), Convert.ToInt32(no_row));
+                wr10.Delete_Report_number(device, ref msgerr, ref err, index, index);
                 j--;
 
                 Thread.Sleep(50);
@@ -480,11 +476,10 @@ namespace WR10_Report
 
                 string json = serializer.Serialize(l);
                 string url = "http://ws.reports.example/RestService/RestServiceImpl.svc/insert_WR10_Report/new";
-                string text = json;
                 var httpClient = new HttpClient();
                 httpClient.BaseAddress = new Uri(url);
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
-                HttpContent contentPost = new StringContent(text, Encoding.UTF8, "application/json");
+                HttpContent contentPost = new StringContent(json, Encoding.UTF8, "application/json");
                 
                 // .Result blocks this worker thread until the POST completes. A non-success status
                 // code gets the error message with the status code.
@@ -494,20 +489,20 @@ namespace WR10_Report
                 {
                     string str = httpResponse.Content.ReadAsStringAsync().Result;
 
-                    dynamic restponse_j = JObject.Parse(str);
+                    dynamic response_j = JObject.Parse(str);
                     // The members are bound at runtime, so if ResultAct, New_Records,
                     // duplicated_Records or Error is missing, the exception goes to the catch
                     // below. ResultAct is a JValue, which converts to bool only explicitly.
-                    if ((bool)restponse_j.ResultAct)
+                    if ((bool)response_j.ResultAct)
                     {
-                        string insertedrow = restponse_j.New_Records;
-                        string duplicatedrow = restponse_j.duplicated_Records;
+                        string insertedrow = response_j.New_Records;
+                        string duplicatedrow = response_j.duplicated_Records;
                         MessageBox.Show("ارسال اطلاعات با موفقیت انجام شد"+ Environment.NewLine+"تعداد رکورد جدید: " + insertedrow+ Environment.NewLine + "تعداد رکورد تکراری: "+ duplicatedrow,
                             "توجه", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     }
                     else
                     {
-                        string err = restponse_j.Error;
+                        string err = response_j.Error;
                         MessageBox.Show("ارسال اطلاعات با خطا مواجه شد"+ Environment.NewLine + err, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
                     }
                 }
@@ -518,7 +513,7 @@ namespace WR10_Report
             }
             catch (Exception er)
             {
-                MessageBox.Show("خطا در ارسال اطلاعات"+Environment.NewLine+"Error code :" + er.Message.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                MessageBox.Show("خطا در ارسال اطلاعات"+Environment.NewLine+"Error code :" + er.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
             }
 
         }
@@ -572,17 +567,16 @@ namespace WR10_Report
             WR10Commands.report_type[] report_Info = new WR10Commands.report_type[numrow];
             rep2 = new List<WR10Commands.report_type>();
 
-            int starindex = 0;
+            int startindex = 0;
             foreach (var r in LreportInfo)
             {
-                Array.Copy(r, 0, report_Info, starindex, r.Length);
-                starindex += r.Length;
+                Array.Copy(r, 0, report_Info, startindex, r.Length);
+                startindex += r.Length;
             }
             rep = report_Info;
 
             WR10Commands wr = new WR10Commands();
-            DataTable dt = new DataTable();
-            dt = wr.GetmasterDataTable(rep, 1);
+            DataTable dt = wr.GetmasterDataTable(rep, 1);
             DgvMaster.DataSource = dt;
             if (DgvMaster != null)
             {

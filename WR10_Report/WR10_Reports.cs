@@ -737,8 +737,7 @@ namespace WR10_Report
                     .OrderBy(row => row.Index)
                     .ToList();
 
-            WR10Commands.report_type_WR[] temp_wr10;
-            temp_wr10 = new WR10Commands.report_type_WR[sortedRows.Count];
+            WR10Commands.report_type_WR[] temp_wr10 = new WR10Commands.report_type_WR[sortedRows.Count];
             int firstIndex = sortedRows[0].Index;
           
 
