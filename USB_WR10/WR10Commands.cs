@@ -150,7 +150,7 @@ namespace USB_WR10
                         // After the copy loop, pd_ind equals packet_data_number. The checksum
                         // therefore lands right after the data, with the terminator after that.
                         Out_frame[frame_data_offset + 4 + pd_ind] = calculate_checksum(Out_frame);
-                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = (byte)Terminator_H11;
+                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = Terminator_H11;
 
                         // The connection is checked before every packet, so unplugging the device
                         // stops the upload at the next frame.
@@ -362,7 +362,7 @@ namespace USB_WR10
                         // pd_ind now equals the number of data bytes copied, so the checksum
                         // directly follows the data.
                         Out_frame[frame_data_offset + 4 + pd_ind] = calculate_checksum(Out_frame);
-                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = (byte)Terminator_H11;
+                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = Terminator_H11;
 
                         // The connection is checked before each frame.
                         Check_Device_Connection(device, ref ErrNom);
@@ -471,7 +471,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + 2] = Convert.ToByte((address / 256) / 256);
 
             Out_frame[frame_data_offset + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -651,7 +651,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -716,7 +716,7 @@ namespace USB_WR10
             byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
 
             Out_frame[frame_data_offset] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -808,7 +808,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + 6] = 255;
 
             Out_frame[frame_data_offset + 7] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 8] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 8] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -886,7 +886,7 @@ namespace USB_WR10
             // With no data bytes, the checksum and terminator offsets are the first two positions
             // after the header.
             Out_frame[frame_checksum_offset] = calculate_checksum(Out_frame);
-            Out_frame[frame_terminator_offset] = (byte)Terminator_H11;
+            Out_frame[frame_terminator_offset] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1049,7 +1049,7 @@ namespace USB_WR10
             }
             //======
             Out_frame[frame_data_offset + i + j] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + j + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + j + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1140,7 +1140,7 @@ namespace USB_WR10
             }
             Out_frame[frame_data_offset + i] = Convert.ToByte(DeletePhysically);
             Out_frame[frame_data_offset + i + 1] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 1 + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 1 + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1217,7 +1217,7 @@ namespace USB_WR10
                 Out_frame[frame_data_offset + i] = Convert.ToByte(FileName[Convert.ToInt32(i)]);
             }
             Out_frame[frame_data_offset + i] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1302,7 +1302,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1394,7 +1394,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {

@@ -1090,7 +1090,7 @@ namespace USB_WR10
             if (ErrNom != Error_Response.ErrNone) return;
 
             int com_code = 10104;
-            byte data_len = (byte)(constant_command_frame_len);
+            byte data_len = constant_command_frame_len;
             total_received_packet = 0;
 
             byte[] send_Data;
