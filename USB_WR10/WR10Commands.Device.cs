@@ -594,7 +594,7 @@ namespace USB_WR10
         //********************
         public void fillDeviceList(ComboBox cmbDeviceList, string usb_Name)    //fill lab usb devices in combobox
         {
-            int conter = 0, conter1 = 0;
+            int same_name_index = 0, same_name_count = 0;
             cmbDeviceList.Items.Clear();
             cmbDeviceList.Text = "";
 
@@ -608,7 +608,7 @@ namespace USB_WR10
             {
                 if (devices[i].ProductName.ToString() == usb_Name)
                 {
-                    conter1 = conter1 + 1;
+                    same_name_count = same_name_count + 1;
                 }
             }
 
@@ -617,13 +617,13 @@ namespace USB_WR10
             {
                 if (devices[i].ProductName.ToString() == usb_Name)
                 {
-                    if (conter1 > 1)
+                    if (same_name_count > 1)
                     {
                         // Duplicate names get " 0", " 1" and so on, in device order. These labels
                         // no longer match ProductName exactly, so the name-matching select_Device
                         // does not find them.
-                        cmbDeviceList.Items.Add(devices[i].ProductName.ToString() + " " + conter.ToString());
-                        conter = conter + 1;
+                        cmbDeviceList.Items.Add(devices[i].ProductName.ToString() + " " + same_name_index.ToString());
+                        same_name_index = same_name_index + 1;
                     }
                     else
                     {
@@ -1151,13 +1151,13 @@ namespace USB_WR10
 
                         Err = Error_Response.ErrNone;
 
-                        byte[] Receive_Data1 = Read_Usb_Received(ref Err);
+                        byte[] Scan_Data = Read_Usb_Received(ref Err);
 
                         if (Err == Error_Response.ErrNone)
                         {
-                            int Rec_status1_Index = frame_data_offset + 1;
+                            int Scan_status_Index = frame_data_offset + 1;
 
-                            if (Receive_Data1[Rec_status1_Index] == 0)
+                            if (Scan_Data[Scan_status_Index] == 0)
                             {
                                 ErrNom = Error_Response.ErrNone;
 
@@ -1165,13 +1165,13 @@ namespace USB_WR10
 
                                 int Rec_index = frame_data_offset + 1 + 1;
 
-                                int SNLoop = Receive_Data1[Rec_index] - 1;
+                                int SNLoop = Scan_Data[Rec_index] - 1;
 
                                 int end_index = Rec_index + 1 + SNLoop;
 
                                 for (int ii = Rec_index + 1; ii <= end_index; ii++)
                                 {
-                                    strSerialNO = strSerialNO + Receive_Data1[ii] * Convert.ToInt64(Math.Pow(256, SNLoop));
+                                    strSerialNO = strSerialNO + Scan_Data[ii] * Convert.ToInt64(Math.Pow(256, SNLoop));
                                     SNLoop = SNLoop - 1;
 
                                 }
@@ -1182,7 +1182,7 @@ namespace USB_WR10
                                 // If the second reply has a nonzero status, the byte after the
                                 // status is returned as the device error code rather than
                                 // Err_Execute.
-                                ErrNom = Receive_Data1[Rec_status1_Index + 1];
+                                ErrNom = Scan_Data[Scan_status_Index + 1];
                             }
                         }
                         else
@@ -1263,13 +1263,13 @@ namespace USB_WR10
 
                         Err = Error_Response.ErrNone;
 
-                        byte[] Receive_Data1 = Read_Usb_Received(ref Err);
+                        byte[] Scan_Data = Read_Usb_Received(ref Err);
 
                         if (Err == Error_Response.ErrNone)
                         {
-                            int Rec_status1_Index = frame_data_offset + 1;
+                            int Scan_status_Index = frame_data_offset + 1;
 
-                            if (Receive_Data1[Rec_status1_Index] == 0)
+                            if (Scan_Data[Scan_status_Index] == 0)
                             {
                                 ErrNom = Error_Response.ErrNone;
 
@@ -1281,17 +1281,17 @@ namespace USB_WR10
                                 int SNLoop = 0;
                                 for (int i = Rec_index + 1; i <= End_SN_Index; i++)
                                 {
-                                    strSerialNO = strSerialNO + Receive_Data1[i] * Convert.ToInt64(Math.Pow(256, SNLoop));
+                                    strSerialNO = strSerialNO + Scan_Data[i] * Convert.ToInt64(Math.Pow(256, SNLoop));
                                     SNLoop = SNLoop + 1;
 
                                 }
 
-                                country_Code = (Receive_Data1[End_SN_Index + 1]) + (Receive_Data1[End_SN_Index + 1 + 1] * 256);
+                                country_Code = (Scan_Data[End_SN_Index + 1]) + (Scan_Data[End_SN_Index + 1 + 1] * 256);
 
                             }
                             else
                             {
-                                ErrNom = Receive_Data1[Rec_status1_Index + 1];
+                                ErrNom = Scan_Data[Scan_status_Index + 1];
                             }
                         }
                         else

@@ -961,7 +961,7 @@ namespace USB_WR10
             int Command = 10122;
             int Frame_len = constant_command_frame_len + 3;
 
-            byte lashbyte;
+            byte lowbyte;
             byte highbyte;
 
 
@@ -973,15 +973,15 @@ namespace USB_WR10
             // zero; e.g. Number 70 sends 0x00, 0x07.
             if (erase_type == 2)
             {
-                lashbyte = 0;
+                lowbyte = 0;
                 highbyte = Convert.ToByte(Number % 63);
             }
             else
             {
-                lashbyte = Convert.ToByte(Number % 256);
+                lowbyte = Convert.ToByte(Number % 256);
                 highbyte = Convert.ToByte(Number / 256);
             }
-            command_frame[frame_data_offset + 1] = lashbyte;
+            command_frame[frame_data_offset + 1] = lowbyte;
             command_frame[frame_data_offset + 2] = highbyte;
 
             command_frame[frame_data_offset + 3] = calculate_checksum(command_frame);

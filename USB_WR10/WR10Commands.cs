@@ -24,7 +24,7 @@ namespace USB_WR10
             byte No_Delete = 0;
             byte Max_Programs_Number = 3;
             int address = 0;
-            int abc = 0;
+            int last_flagged_address = 0;
             int _16Mbit_conversion = 0x8000;
 
             byte bulk = 1;
@@ -35,9 +35,9 @@ namespace USB_WR10
             DateTime dt = System.IO.File.GetLastWriteTime(file_Path);
             string Date = null;
             string Time = null;
-            string smt = dt.ToString("yyyyMMddHHmmss");
-            Date = smt.Substring(0, 8);
-            Time = smt.Substring(8, 6);
+            string formatteddatetime = dt.ToString("yyyyMMddHHmmss");
+            Date = formatteddatetime.Substring(0, 8);
+            Time = formatteddatetime.Substring(8, 6);
 
             int count = filedata.Length;
 
@@ -82,7 +82,7 @@ namespace USB_WR10
                     int command_out = 10113;
                     int out_frame_size = constant_command_frame_len + 3 + 1;
                     //---------------------
-                    abc = address;
+                    last_flagged_address = address;
                     bulk = 1;
                     //====================
                     int max_temp = Convert.ToInt32((count / bulk_size)) * Convert.ToInt32(bulk_size);
@@ -195,9 +195,9 @@ namespace USB_WR10
                         // With 256-byte packets this sets the flag on every 128th packet. Starting
                         // from 0, the packet at 0 is flagged, packets at 256 through 32512 are
                         // not, and the packet at 32768 is flagged again.
-                        if ((address - abc) >= _16Mbit_conversion)
+                        if ((address - last_flagged_address) >= _16Mbit_conversion)
                         {
-                            abc = address;
+                            last_flagged_address = address;
                             bulk = 1;
                         }
                         else
@@ -246,7 +246,7 @@ namespace USB_WR10
             byte No_Delete = 0;
             byte Max_Programs_Number = 3;
             int address = 0;
-            int abc = 0;
+            int last_flagged_address = 0;
             int _16Mbit_conversion = 0x8000;
 
             byte bulk = 1;
@@ -256,9 +256,9 @@ namespace USB_WR10
             DateTime dt = System.IO.File.GetLastWriteTime(file_Path);
             string Date = null;
             string Time = null;
-            string smt = dt.ToString("yyyyMMddHHmmss");
-            Date = smt.Substring(0, 8);
-            Time = smt.Substring(8, 6);
+            string formatteddatetime = dt.ToString("yyyyMMddHHmmss");
+            Date = formatteddatetime.Substring(0, 8);
+            Time = formatteddatetime.Substring(8, 6);
 
             int count = filedata.Length;
 
@@ -300,7 +300,7 @@ namespace USB_WR10
                     int command_out = 10113;
                     int out_frame_size = constant_command_frame_len + 3 + 1;
                     //---------------------
-                    abc = address;
+                    last_flagged_address = address;
                     bulk = 1;
                     //====================
                     int max_temp = count;
@@ -403,9 +403,9 @@ namespace USB_WR10
 
                         // With 256-byte steps this sets the bulk flag on every 128th packet,
                         // measured from the slot start address.
-                        if ((address - abc) >= _16Mbit_conversion)
+                        if ((address - last_flagged_address) >= _16Mbit_conversion)
                         {
-                            abc = address;
+                            last_flagged_address = address;
                             bulk = 1;
                         }
                         else
