@@ -944,7 +944,7 @@ namespace USB_WR10
 
                                 // The maximum size counts clusters of 256 bytes, both ends
                                 // included. Start 10 and last 13 give 4 * 256 = 1024.
-                                _Max_File_Size = (_File_Last_Cluster - _File_Start_Cluster + 1) * 0x100;
+                                _Max_File_Size = (_File_Last_Cluster - _File_Start_Cluster + 1) * cluster_data_len;
                                 dtResult.Rows[dtResult.Rows.Count - 1]["MaxFileSize"] = _Max_File_Size;
 
                                 dtResult.Rows[dtResult.Rows.Count - 1]["Size"] = _File_Size; //File Size

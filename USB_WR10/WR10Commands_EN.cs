@@ -385,7 +385,7 @@ namespace USB_WR10
                 {
                     int number_of_bytes_to_send;
 
-                    byte[] tempbytes = new byte[65];
+                    byte[] tempbytes = new byte[packet_Size + 1];
 
                     tempbytes[0] = 0;
 
