@@ -84,7 +84,6 @@ namespace USB_WR10
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
             Command_frame[frame_terminator_offset] = (Terminator_H11);
 
-            int AA = Command_frame.Length;
 
             if (write_usb(Command_frame))
             {
@@ -147,7 +146,6 @@ namespace USB_WR10
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
             Command_frame[frame_terminator_offset] = (Terminator_H11);
 
-            int AA = Command_frame.Length;
 
             if (write_usb(Command_frame))
             {
