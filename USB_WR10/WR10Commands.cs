@@ -24,7 +24,7 @@ namespace USB_WR10
             byte No_Delete = 0;
             byte Max_Programs_Number = 3;
             int address = 0;
-            int abc = 0;
+            int last_flagged_address = 0;
             int _16Mbit_conversion = 0x8000;
 
             byte bulk = 1;
@@ -35,9 +35,9 @@ namespace USB_WR10
             DateTime dt = System.IO.File.GetLastWriteTime(file_Path);
             string Date = null;
             string Time = null;
-            string smt = dt.ToString("yyyyMMddHHmmss");
-            Date = smt.Substring(0, 8);
-            Time = smt.Substring(8, 6);
+            string formatteddatetime = dt.ToString("yyyyMMddHHmmss");
+            Date = formatteddatetime.Substring(0, 8);
+            Time = formatteddatetime.Substring(8, 6);
 
             int count = filedata.Length;
 
@@ -82,7 +82,7 @@ namespace USB_WR10
                     int command_out = 10113;
                     int out_frame_size = constant_command_frame_len + 3 + 1;
                     //---------------------
-                    abc = address;
+                    last_flagged_address = address;
                     bulk = 1;
                     //====================
                     int max_temp = Convert.ToInt32((count / bulk_size)) * Convert.ToInt32(bulk_size);
@@ -150,7 +150,7 @@ namespace USB_WR10
                         // After the copy loop, pd_ind equals packet_data_number. The checksum
                         // therefore lands right after the data, with the terminator after that.
                         Out_frame[frame_data_offset + 4 + pd_ind] = calculate_checksum(Out_frame);
-                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = (byte)Terminator_H11;
+                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = Terminator_H11;
 
                         // The connection is checked before every packet, so unplugging the device
                         // stops the upload at the next frame.
@@ -195,9 +195,9 @@ namespace USB_WR10
                         // With 256-byte packets this sets the flag on every 128th packet. Starting
                         // from 0, the packet at 0 is flagged, packets at 256 through 32512 are
                         // not, and the packet at 32768 is flagged again.
-                        if ((address - abc) >= _16Mbit_conversion)
+                        if ((address - last_flagged_address) >= _16Mbit_conversion)
                         {
-                            abc = address;
+                            last_flagged_address = address;
                             bulk = 1;
                         }
                         else
@@ -246,7 +246,7 @@ namespace USB_WR10
             byte No_Delete = 0;
             byte Max_Programs_Number = 3;
             int address = 0;
-            int abc = 0;
+            int last_flagged_address = 0;
             int _16Mbit_conversion = 0x8000;
 
             byte bulk = 1;
@@ -256,9 +256,9 @@ namespace USB_WR10
             DateTime dt = System.IO.File.GetLastWriteTime(file_Path);
             string Date = null;
             string Time = null;
-            string smt = dt.ToString("yyyyMMddHHmmss");
-            Date = smt.Substring(0, 8);
-            Time = smt.Substring(8, 6);
+            string formatteddatetime = dt.ToString("yyyyMMddHHmmss");
+            Date = formatteddatetime.Substring(0, 8);
+            Time = formatteddatetime.Substring(8, 6);
 
             int count = filedata.Length;
 
@@ -300,7 +300,7 @@ namespace USB_WR10
                     int command_out = 10113;
                     int out_frame_size = constant_command_frame_len + 3 + 1;
                     //---------------------
-                    abc = address;
+                    last_flagged_address = address;
                     bulk = 1;
                     //====================
                     int max_temp = count;
@@ -362,7 +362,7 @@ namespace USB_WR10
                         // pd_ind now equals the number of data bytes copied, so the checksum
                         // directly follows the data.
                         Out_frame[frame_data_offset + 4 + pd_ind] = calculate_checksum(Out_frame);
-                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = (byte)Terminator_H11;
+                        Out_frame[frame_data_offset + 4 + pd_ind + 1] = Terminator_H11;
 
                         // The connection is checked before each frame.
                         Check_Device_Connection(device, ref ErrNom);
@@ -403,9 +403,9 @@ namespace USB_WR10
 
                         // With 256-byte steps this sets the bulk flag on every 128th packet,
                         // measured from the slot start address.
-                        if ((address - abc) >= _16Mbit_conversion)
+                        if ((address - last_flagged_address) >= _16Mbit_conversion)
                         {
-                            abc = address;
+                            last_flagged_address = address;
                             bulk = 1;
                         }
                         else
@@ -471,7 +471,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + 2] = Convert.ToByte((address / 256) / 256);
 
             Out_frame[frame_data_offset + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -651,7 +651,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -716,7 +716,7 @@ namespace USB_WR10
             byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
 
             Out_frame[frame_data_offset] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -808,7 +808,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + 6] = 255;
 
             Out_frame[frame_data_offset + 7] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + 8] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + 8] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -886,7 +886,7 @@ namespace USB_WR10
             // With no data bytes, the checksum and terminator offsets are the first two positions
             // after the header.
             Out_frame[frame_checksum_offset] = calculate_checksum(Out_frame);
-            Out_frame[frame_terminator_offset] = (byte)Terminator_H11;
+            Out_frame[frame_terminator_offset] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -944,7 +944,7 @@ namespace USB_WR10
 
                                 // The maximum size counts clusters of 256 bytes, both ends
                                 // included. Start 10 and last 13 give 4 * 256 = 1024.
-                                _Max_File_Size = (_File_Last_Cluster - _File_Start_Cluster + 1) * 0x100;
+                                _Max_File_Size = (_File_Last_Cluster - _File_Start_Cluster + 1) * cluster_data_len;
                                 dtResult.Rows[dtResult.Rows.Count - 1]["MaxFileSize"] = _Max_File_Size;
 
                                 dtResult.Rows[dtResult.Rows.Count - 1]["Size"] = _File_Size; //File Size
@@ -1049,7 +1049,7 @@ namespace USB_WR10
             }
             //======
             Out_frame[frame_data_offset + i + j] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + j + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + j + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1140,7 +1140,7 @@ namespace USB_WR10
             }
             Out_frame[frame_data_offset + i] = Convert.ToByte(DeletePhysically);
             Out_frame[frame_data_offset + i + 1] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 1 + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 1 + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1217,7 +1217,7 @@ namespace USB_WR10
                 Out_frame[frame_data_offset + i] = Convert.ToByte(FileName[Convert.ToInt32(i)]);
             }
             Out_frame[frame_data_offset + i] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 1] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 1] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1302,7 +1302,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
@@ -1394,7 +1394,7 @@ namespace USB_WR10
             Out_frame[frame_data_offset + i + 2] = Convert.ToByte(((file_Size / 256) / 256));
 
             Out_frame[frame_data_offset + i + 3] = calculate_checksum(Out_frame);
-            Out_frame[frame_data_offset + i + 4] = (byte)Terminator_H11;
+            Out_frame[frame_data_offset + i + 4] = Terminator_H11;
 
             if (write_usb(Out_frame))
             {
