@@ -54,19 +54,19 @@ namespace USB_WR10
             // Device-not-selected and stream-write errors are checked first and get their own
             // messages. The remaining cases compare the same int against both the Error_Response
             // and Error_File codes.
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+            else if (ErrCode == Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(ErrCode);
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.ErrNone) // if no error occured
+            else if (ErrCode == Error_Response.ErrNone) // if no error occured
             {
                 // Latin-1 maps each byte to the character of the same value, and the writer below
                 // encodes it back, so the saved file holds the device bytes unchanged.
@@ -79,22 +79,22 @@ namespace USB_WR10
                                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
             }
-            else if (ErrCode == (int)Error_File.ERROR_FILE_IS_OPEN)
+            else if (ErrCode == Error_File.ERROR_FILE_IS_OPEN)
             {
                 MessageBox.Show("خطا  فایل مورد نظر باز می باشد. دوباره سعی شود");
                 return false;
             }
-            else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+            else if (ErrCode == Error_File.ERROR_READ_DFLASH)
             {
                 MessageBox.Show("خطا در خواندن کلاستر");
                 return false;
             }
-            else if (ErrCode == (int)Error_File.ERROR_EOF_OCCURED)
+            else if (ErrCode == Error_File.ERROR_EOF_OCCURED)
             {
                 MessageBox.Show("EOF before retching to end of file");
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.ERROR_PARAMETER)
+            else if (ErrCode == Error_Response.ERROR_PARAMETER)
             {
                 MessageBox.Show("خطا در مقدار پارامترهای ورودی");
                 return false;
@@ -158,40 +158,40 @@ namespace USB_WR10
                 fn.ReadFileBulk(device, strSelectedField, fileSize1, ref RetByte, ref ErrCode);
             }
             stopWatch.Stop();
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+            else if (ErrCode == Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(ErrCode);
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.ErrNone) // if no error occured
+            else if (ErrCode == Error_Response.ErrNone) // if no error occured
             {
                 // A successful read shows no dialog here, unlike Read_data, so repeated calls do
                 // not stop for a message each time.
                 strData = System.Text.Encoding.GetEncoding(28591).GetString(RetByte);
             }
-            else if (ErrCode == (int)Error_File.ERROR_FILE_IS_OPEN)
+            else if (ErrCode == Error_File.ERROR_FILE_IS_OPEN)
             {
                 MessageBox.Show("خطا  فایل مورد نظر باز می باشد. دوباره سعی شود" + Environment.NewLine + "نام فایل : " + strSelectedField);
                 return false;
             }
-            else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+            else if (ErrCode == Error_File.ERROR_READ_DFLASH)
             {
                 MessageBox.Show("خطا در خواندن کلاستر" + Environment.NewLine + "نام فایل : " + strSelectedField);
                 return false;
             }
-            else if (ErrCode == (int)Error_File.ERROR_EOF_OCCURED)
+            else if (ErrCode == Error_File.ERROR_EOF_OCCURED)
             {
                 MessageBox.Show("EOF before retching to end of file" + Environment.NewLine + "نام فایل : " + strSelectedField);
                 return false;
             }
-            else if (ErrCode == (int)Error_Response.ERROR_PARAMETER)
+            else if (ErrCode == Error_Response.ERROR_PARAMETER)
             {
                 MessageBox.Show("خطا در مقدار پارامترهای ورودی" + Environment.NewLine + "نام فایل : " + strSelectedField);
                 return false;
@@ -267,19 +267,19 @@ namespace USB_WR10
                     fn.ReadFile(device, strSelectedField, fileHandler, Convert.ToInt32(txtFromOffs.Text), Convert.ToInt32(txtNumOfss.Text), ref RetByte, ref ErrCode, ref progressBar1);
                 }
 
-                if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+                if (ErrCode == Error_Response.ERROR_DeviceSelected)
                 {
                     MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                     MessageBoxOptions.RightAlign);
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+                else if (ErrCode == Error_Response.Err_Stream_Write)
                 {
                     Msb_ErrConnection(ErrCode);
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.ErrNone)
+                else if (ErrCode == Error_Response.ErrNone)
                 {
                     // Each byte becomes the character of the same value, so all 256 byte values
                     // survive into the string and the Latin-1 writer below. Appending in a loop
@@ -289,22 +289,22 @@ namespace USB_WR10
                         strData = strData + ((char)RetByte[i]).ToString();
                     }
                 }
-                else if (ErrCode == (int)Error_File.ERROR_FILE_ISNOT_OPEN)
+                else if (ErrCode == Error_File.ERROR_FILE_ISNOT_OPEN)
                 {
                     MessageBox.Show("خطا در باز شدن فایل. دوباره سعی شود");
                     return;
                 }
-                else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+                else if (ErrCode == Error_File.ERROR_READ_DFLASH)
                 {
                     MessageBox.Show("خطا در خواندن کلاستر");
                     return;
                 }
-                else if (ErrCode == (int)Error_File.ERROR_EOF_OCCURED)
+                else if (ErrCode == Error_File.ERROR_EOF_OCCURED)
                 {
                     MessageBox.Show("EOF before retching to end of file");
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.ERROR_PARAMETER)
+                else if (ErrCode == Error_Response.ERROR_PARAMETER)
                 {
                     MessageBox.Show("خطا در مقدار پارامترهای ورودی");
                     return;
@@ -366,18 +366,18 @@ namespace USB_WR10
             string strSelectedField = dgvReadFileProperty.CurrentRow.Cells["Name"].Value.ToString();
             WR10Commands fn = new WR10Commands();
             fn.Open_File(device, strSelectedField, ref ErrCode);
-            if (ErrCode == (int)Error_Response.ErrNone)
+            if (ErrCode == Error_Response.ErrNone)
             {
                 MessageBox.Show("باز کردن فایل با موفقیت انجام شد", "توجه",
                                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1,
                                    MessageBoxOptions.RightAlign);
                 btnReadFileProperty_Click(sender, e);
             }
-            else if (ErrCode == (int)Error_File.ERROR_FILE_NOT_FOUND)
+            else if (ErrCode == Error_File.ERROR_FILE_NOT_FOUND)
             {
                 MessageBox.Show("یافت نشد" + "  " + strSelectedField.Trim() + " فایل " + Environment.NewLine + ErrCode.ToString() + "=کد خطا ", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
-            else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+            else if (ErrCode == Error_File.ERROR_READ_DFLASH)
             {
                 MessageBox.Show("data خطا در خواندن از فلش " + Environment.NewLine + ErrCode.ToString() + "", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
@@ -403,14 +403,14 @@ namespace USB_WR10
             WR10Commands fn = new WR10Commands();
             fn.Read_First_Empty_Sector(device, ref lastSectorNum, ref lastSectorAddress, ref ErrCode);
 
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return;
             }
-            if (ErrCode == (int)Error_Response.ErrNone)
+            if (ErrCode == Error_Response.ErrNone)
             {
                 MessageBox.Show("خواندن شماره اولین سکتور فلش  با موفقیت انجام شد" + Environment.NewLine + lastSectorNum.ToString() + " :شماره اولین سکتور خالی فلش" + Environment.NewLine + lastSectorAddress.ToString() + " :آدرس سکتور ", "توجه",
                                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1,
@@ -452,19 +452,19 @@ namespace USB_WR10
             // The raw code is always shown here. Codes other than the three handled below produce
             // no dialog, leaving this box as the only sign of failure.
             this.txtErrSetUP.Text = ErrCode.ToString();
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return;
             }
-            else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+            else if (ErrCode == Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(ErrCode);
                 return;
             }
-            else if (ErrCode == (int)Error_Response.ErrNone)
+            else if (ErrCode == Error_Response.ErrNone)
             {
                 // On success the program list is reloaded, so the new status is read back from the
                 // device.
@@ -486,21 +486,21 @@ namespace USB_WR10
             WR10Commands fn = new WR10Commands();
             fn.Close_All_Files(device, ref ErrCode);
 
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return;
             }
-            else if (ErrCode == (int)Error_Response.ErrNone)
+            else if (ErrCode == Error_Response.ErrNone)
             {
                 MessageBox.Show("تمامی فایل ها با موفقیت بسته شدند", "توجه",
                                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 btnReadFileProperty_Click(sender, e);
             }
-            else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+            else if (ErrCode == Error_File.ERROR_READ_DFLASH)
             {
                 MessageBox.Show("data خطا در خواندن از فلش " + Environment.NewLine + ErrCode.ToString() + "", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
@@ -538,14 +538,14 @@ namespace USB_WR10
             WR10Commands fn = new WR10Commands();
             fn.WriteHardProperty(device, NumberOfFiles, NumberOfUsableClusters, ref ErrCode);
 
-            if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+            if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
                 MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 return;
             }
-            else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+            else if (ErrCode == Error_Response.Err_Stream_Write)
             {
                 Msb_ErrConnection(ErrCode);
                 return;
@@ -590,41 +590,41 @@ namespace USB_WR10
                 WR10Commands fn = new WR10Commands();
                 fn.ReadDFlashPage(device, p, o, n, ref RetByte, ref ErrCode);
 
-                if (ErrCode == (int)Error_Response.ERROR_DeviceSelected)
+                if (ErrCode == Error_Response.ERROR_DeviceSelected)
                 {
                     MessageBox.Show("No device selected" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                     MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
                                     MessageBoxOptions.RightAlign);
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.Err_Stream_Write)
+                else if (ErrCode == Error_Response.Err_Stream_Write)
                 {
                     Msb_ErrConnection(ErrCode);
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.ErrNone)
+                else if (ErrCode == Error_Response.ErrNone)
                 {
                     for (int i = 0; i <= RetByte.Length - 1; i++)
                     {
                         strData = strData + ((char)RetByte[i]).ToString();
                     }
                 }
-                else if (ErrCode == (int)Error_File.ERROR_FILE_ISNOT_OPEN)
+                else if (ErrCode == Error_File.ERROR_FILE_ISNOT_OPEN)
                 {
                     MessageBox.Show("خطا در باز شدن فایل. دوباره سعی شود");
                     return;
                 }
-                else if (ErrCode == (int)Error_File.ERROR_READ_DFLASH)
+                else if (ErrCode == Error_File.ERROR_READ_DFLASH)
                 {
                     MessageBox.Show("خطا در خواندن کلاستر");
                     return;
                 }
-                else if (ErrCode == (int)Error_File.ERROR_EOF_OCCURED)
+                else if (ErrCode == Error_File.ERROR_EOF_OCCURED)
                 {
                     MessageBox.Show("EOF before retching to end of file");
                     return;
                 }
-                else if (ErrCode == (int)Error_Response.ERROR_PARAMETER)
+                else if (ErrCode == Error_Response.ERROR_PARAMETER)
                 {
                     MessageBox.Show("خطا در مقدار پارامترهای ورودی" + Environment.NewLine + "Error code :" + ErrCode.ToString(), "Error",
                                    MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1,
