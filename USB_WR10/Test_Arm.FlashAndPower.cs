@@ -675,7 +675,7 @@ namespace USB_WR10
                     conn.WriteFileBulk(device, fileName, buf, ref ErrCode, ref lblFrom, ref lblTotal, ref progressBar1);
                     // Any nonzero code counts as a write failure here, including the device and
                     // stream codes handled by name elsewhere.
-                    if (ErrCode != 0)
+                    if (ErrCode != WR10Commands.Error_Response.ErrNone)
                     {
                         MessageBox.Show(ErrCode.ToString() + " " + Environment.NewLine + "خطا در نوشتن فایل تستی=کد خطا ",
     "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
