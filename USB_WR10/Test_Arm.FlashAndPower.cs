@@ -50,7 +50,7 @@ namespace USB_WR10
         }
 
         /// <summary>
-        /// Quick delete: after the user confirms, WriteHardProperty is sent with index 0 and length
+        /// Quick delete: after the user confirms, WriteHardProperty is sent with file and cluster counts
         /// 0. The same call ends Delete_All_Files, once every file has been removed.
         /// </summary>
         private void btnquickDel_Click(object sender, EventArgs e)
@@ -59,11 +59,11 @@ namespace USB_WR10
             if (System.Windows.Forms.MessageBox.Show("آیا قصد حذف تمامی فایل ها را دارید؟", "توجه", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) != DialogResult.Yes) return;
             int ErrCode = 0;
 
-            int index = 0;
-            int len = 0;
+            int NumberOfFiles = 0;
+            int NumberOfUsableClusters = 0;
 
             WR10Commands conn = new WR10Commands();
-            conn.WriteHardProperty(device, index, len, ref ErrCode);
+            conn.WriteHardProperty(device, NumberOfFiles, NumberOfUsableClusters, ref ErrCode);
             // On success the file list is reloaded so the grid matches the device. Any other code
             // falls through to the checks below.
             if (ErrCode == WR10Commands.Error_Response.ErrNone)
@@ -205,7 +205,7 @@ namespace USB_WR10
             // grid's column order changes, these indexes must change with it. dt is null, and this
             // line then throws, when the grid's DataSource is not a DataTable.
             DataTable dt = dgvReadFileProperty.DataSource as DataTable;
-            bool b = false;
+            bool found = false;
             if (dt.Rows.Count > 0)
             {
                 for (int i = 0; i <= dt.Rows.Count - 1; i++)
@@ -215,7 +215,7 @@ namespace USB_WR10
                     if (dt.Rows[i].ItemArray[1].ToString().Trim() == filename)
                     {
                         size = Convert.ToInt32(dt.Rows[i].ItemArray[3]);
-                        b = true;
+                        found = true;
                         break;
 
                     }
@@ -223,7 +223,7 @@ namespace USB_WR10
             }
             // A missing file and an empty file are reported separately. A size of 0 would give
             // PowerOffStatus nothing to read.
-            if (b == false)
+            if (found == false)
             {
                 MessageBox.Show(filename + " خطا در یافتن فایل   ",
       "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
@@ -297,7 +297,7 @@ namespace USB_WR10
 
         /// <summary>
         /// Same flow as btnPowerOffStatus_Click, reading the voltage entry from the same
-        /// status.txt. The first out value goes to the voltage box, despite its name.
+        /// status.txt. The first out value goes to the voltage box.
         /// </summary>
         private void btnReadBatteryVoltage_Click(object sender, EventArgs e)
         {
@@ -306,7 +306,7 @@ namespace USB_WR10
 
             const string filename = "status.txt";
 
-            string Datetime = "";
+            string Voltage = "";
             string Date = "";
             string Time = "";
             int ErrCode = 0;
@@ -323,7 +323,7 @@ namespace USB_WR10
             int size = 0;
 
             DataTable dt = dgvReadFileProperty.DataSource as DataTable;
-            bool b = false;
+            bool found = false;
 
 
             if (dt.Rows.Count > 0)
@@ -333,7 +333,7 @@ namespace USB_WR10
                     if (dt.Rows[i].ItemArray[1].ToString().Trim() == filename)
                     {
                         size = Convert.ToInt32(dt.Rows[i].ItemArray[3]);
-                        b = true;
+                        found = true;
                         break;
 
                     }
@@ -341,7 +341,7 @@ namespace USB_WR10
 
             }
 
-            if (b == false)
+            if (found == false)
             {
                 MessageBox.Show(filename + " خطا در یافتن فایل   ",
             "Error", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
@@ -356,9 +356,9 @@ namespace USB_WR10
             }
 
 
-            conn.Read_Voltage(device, filename, size, ref Datetime, ref Date, ref Time, ref ErrCode);
+            conn.Read_Voltage(device, filename, size, ref Voltage, ref Date, ref Time, ref ErrCode);
 
-            txtVoltage_P.Text = Datetime;
+            txtVoltage_P.Text = Voltage;
             txtVoltDate.Text = Date;
             txtVoltTime.Text = Time;
             txtReadBatteryVoltageErr.Text = ErrCode.ToString();
@@ -700,17 +700,17 @@ namespace USB_WR10
         /// </summary>
         private bool KillAllFiles(object sender, EventArgs e)
         {
-            bool b = true;
+            bool retVal = true;
 
             btnReadFileProperty_Click(sender, e);
             System.Threading.Thread.Sleep(50);
 
             if (dgvReadFileProperty.Rows.Count > 0)
             {
-                b = Delete_All_Files(sender, e);
+                retVal = Delete_All_Files(sender, e);
             }
 
-            return b;
+            return retVal;
         }
         /// <summary>
         /// Deletes each grid row's file in turn, using the row's MaxFileSize and the "delete
@@ -799,9 +799,9 @@ namespace USB_WR10
                 System.Threading.Thread.Sleep(50);
                 btnReadFileProperty_Click(sender, e);
 
-                int index = 0;
-                int len = 0;
-                conn.WriteHardProperty(device, index, len, ref ErrCode);
+                int NumberOfFiles = 0;
+                int NumberOfUsableClusters = 0;
+                conn.WriteHardProperty(device, NumberOfFiles, NumberOfUsableClusters, ref ErrCode);
                 if (ErrCode == WR10Commands.Error_Response.ErrNone)
                 {
                     MessageBox.Show("حذف  فایل ها با موفقیت انجام شد", "توجه", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);

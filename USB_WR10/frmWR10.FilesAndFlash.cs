@@ -30,7 +30,7 @@ namespace USB_WR10
             Thread.Sleep(50);
 
             string strData = "";
-            int fileSize1 = Convert.ToInt32(dgvReadFileProperty.CurrentRow.Cells["Size"].Value);
+            int fileSize = Convert.ToInt32(dgvReadFileProperty.CurrentRow.Cells["Size"].Value);
             byte[] RetByte = null;
             int ErrCode = 0;
 
@@ -43,11 +43,11 @@ namespace USB_WR10
             // can report progress. The other overload gets no UI controls.
             if (chkUpdateLbl.Checked)
             {
-                fn.ReadFileBulk(device, strSelectedField, fileSize1, ref RetByte, ref ErrCode, ref lblFrom, ref lblTotal, ref progressBar1);
+                fn.ReadFileBulk(device, strSelectedField, fileSize, ref RetByte, ref ErrCode, ref lblFrom, ref lblTotal, ref progressBar1);
             }
             else
             {
-                fn.ReadFileBulk(device, strSelectedField, fileSize1, ref RetByte, ref ErrCode);
+                fn.ReadFileBulk(device, strSelectedField, fileSize, ref RetByte, ref ErrCode);
             }
 
             stopWatch.Stop();
@@ -129,17 +129,17 @@ namespace USB_WR10
             SetStatus(lblTotal, "");
             Thread.Sleep(50);
             // Columns are read by position: index 1 holds the name and index 3 the size. If no
-            // row's trimmed name equals strSelectedField, fileSize1 stays 0 and is passed to the
+            // row's trimmed name equals strSelectedField, fileSize stays 0 and is passed to the
             // device as is.
             DataTable dTable = dgvReadFileProperty.DataSource as DataTable;
-            int fileSize1 = 0;
+            int fileSize = 0;
             if (dTable.Rows.Count > 0)
             {
                 for (int i = 0; i <= dTable.Rows.Count - 1; i++)
                 {
                     if (dTable.Rows[i].ItemArray[1].ToString().Trim() == strSelectedField)
                     {
-                        fileSize1 = Convert.ToInt32(dTable.Rows[i].ItemArray[3]);
+                        fileSize = Convert.ToInt32(dTable.Rows[i].ItemArray[3]);
                         break;
                     }
                 }
@@ -151,11 +151,11 @@ namespace USB_WR10
             Stopwatch stopWatch = Stopwatch.StartNew();
             if (chkUpdateLbl.Checked)
             {
-                fn.ReadFileBulk(device, strSelectedField, fileSize1, ref RetByte, ref ErrCode, ref lblFrom, ref lblTotal, ref progressBar1);
+                fn.ReadFileBulk(device, strSelectedField, fileSize, ref RetByte, ref ErrCode, ref lblFrom, ref lblTotal, ref progressBar1);
             }
             else
             {
-                fn.ReadFileBulk(device, strSelectedField, fileSize1, ref RetByte, ref ErrCode);
+                fn.ReadFileBulk(device, strSelectedField, fileSize, ref RetByte, ref ErrCode);
             }
             stopWatch.Stop();
             if (ErrCode == Error_Response.ERROR_DeviceSelected)
@@ -235,7 +235,7 @@ namespace USB_WR10
             }
 
             string strSelectedField = dgvReadFileProperty.CurrentRow.Cells["Name"].Value.ToString();
-            int fileSize1 = Convert.ToInt32(dgvReadFileProperty.CurrentRow.Cells["Size"].Value);
+            int fileSize = Convert.ToInt32(dgvReadFileProperty.CurrentRow.Cells["Size"].Value);
             // The "No" column is passed as the file handle, so it must match what the device
             // reported for this file.
             int fileHandler = Convert.ToInt32(dgvReadFileProperty.CurrentRow.Cells["No"].Value);
@@ -397,11 +397,11 @@ namespace USB_WR10
         /// </summary>
         private void btn1stMicroEmptySector_Click(object sender, EventArgs e)
         {
-            int lastSectorAddress = 0;
-            int lastSectorNum = 0;
+            int firstEmptySectorAddress = 0;
+            int firstEmptySectorNum = 0;
             int ErrCode = 0;
             WR10Commands fn = new WR10Commands();
-            fn.Read_First_Empty_Sector(device, ref lastSectorNum, ref lastSectorAddress, ref ErrCode);
+            fn.Read_First_Empty_Sector(device, ref firstEmptySectorNum, ref firstEmptySectorAddress, ref ErrCode);
 
             if (ErrCode == Error_Response.ERROR_DeviceSelected)
             {
@@ -412,7 +412,7 @@ namespace USB_WR10
             }
             if (ErrCode == Error_Response.ErrNone)
             {
-                MessageBox.Show("خواندن شماره اولین سکتور فلش  با موفقیت انجام شد" + Environment.NewLine + lastSectorNum.ToString() + " :شماره اولین سکتور خالی فلش" + Environment.NewLine + lastSectorAddress.ToString() + " :آدرس سکتور ", "توجه",
+                MessageBox.Show("خواندن شماره اولین سکتور فلش  با موفقیت انجام شد" + Environment.NewLine + firstEmptySectorNum.ToString() + " :شماره اولین سکتور خالی فلش" + Environment.NewLine + firstEmptySectorAddress.ToString() + " :آدرس سکتور ", "توجه",
                                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1,
                                 MessageBoxOptions.RightAlign);
                 btnReadFileProperty_Click(sender, e);

@@ -534,13 +534,13 @@ namespace USB_WR10
 
                 // The "0.##" format keeps at most two decimals and drops trailing zeros. For
                 // example, 3.14159 gives "3.14", 2.5 gives "2.5" and 4.0 gives "4".
-                string z2 = String.Format("{0:0.##}", elapsedTime);
+                string strElapsedTime = String.Format("{0:0.##}", elapsedTime);
 
                 Thread.Sleep(50);
                 // The list is refreshed before the message box, so the new size is already visible
                 // while the message is shown.
                 btnReadFileProperty_Click(sender, e);
-                MessageBox.Show("نوشتن  فایل با موفقیت انجام شد" + Environment.NewLine + "مدت زمان : "+ z2 +" ثانیه " , "توجه", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
+                MessageBox.Show("نوشتن  فایل با موفقیت انجام شد" + Environment.NewLine + "مدت زمان : "+ strElapsedTime +" ثانیه " , "توجه", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
             }
             else if (err == WR10Commands.Error_File.ERROR_FILE_IS_OPEN)
             {
