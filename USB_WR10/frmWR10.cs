@@ -604,11 +604,10 @@ namespace USB_WR10
                            + LocFileName.Trim().ToString() + Environment.NewLine
                            + "در مسیر" + Environment.NewLine + LocFldrPath
                           + Environment.NewLine + "ایجاد شد");
-                string LocFilePath = LocFullPath;
                 // The path is quoted so that folders or names containing spaces still reach
                 // Explorer as one argument. The /select switch opens the folder with the new file
                 // highlighted.
-                string argument = "/select, \"" + LocFilePath + "\"";
+                string argument = "/select, \"" + LocFullPath + "\"";
                 Process.Start("explorer.exe", argument);
             }
             else
@@ -628,8 +627,7 @@ namespace USB_WR10
                               + LocFileName.Trim().ToString() + Environment.NewLine
                               + "در مسیر" + Environment.NewLine + LocFldrPath
                               + Environment.NewLine + "ایجاد شد");
-                    string LocFilePath = LocFullPath;
-                    string argument = "/select, \"" + LocFilePath + "\"";
+                    string argument = "/select, \"" + LocFullPath + "\"";
                     Process.Start("explorer.exe", argument);
                 }
             }
