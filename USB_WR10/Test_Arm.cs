@@ -393,7 +393,7 @@ namespace USB_WR10
             WR10Commands objWR10 = new WR10Commands();
             try
             {
-                objWR10.ReadFilePeoperty(device, ref fNOF, ref fNOUC, ref dtFileName, ref Err);
+                objWR10.ReadFileProperty(device, ref fNOF, ref fNOUC, ref dtFileName, ref Err);
                 txtReadErrFileProperty.Text = Err.ToString();
                 if (Err == WR10Commands.Error_Response.ERROR_DeviceSelected)
                 {

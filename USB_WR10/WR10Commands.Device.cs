@@ -79,7 +79,7 @@ namespace USB_WR10
             }
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
             Command_frame[frame_terminator_offset] = (Terminator_H11);
@@ -141,7 +141,7 @@ namespace USB_WR10
             }
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
             Command_frame[frame_terminator_offset] = (Terminator_H11);
@@ -204,7 +204,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len + 5;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
             Command_frame[frame_data_offset] = (security1);
             Command_frame[frame_data_offset + 1] = (security2);
             Command_frame[frame_data_offset + 2] = (security3);
@@ -297,7 +297,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len + 5 + 1 + 10; ;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
             Command_frame[frame_data_offset] = (security1);
             Command_frame[frame_data_offset + 1] = (security2);
             Command_frame[frame_data_offset + 2] = (security3);
@@ -504,7 +504,7 @@ namespace USB_WR10
         }
 
         //***********************************
-        private byte[] Prepear_frame_part(int command_len, int command_code)
+        private byte[] Prepare_frame_part(int command_len, int command_code)
         {
             // The frame is sized exactly to command_len; header, length, node id and command code
             // are set here, and the caller fills data, checksum and terminator.
@@ -769,7 +769,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len + 1;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
             Command_frame[frame_data_offset] = Convert.ToByte(typeNUm);
 
             // With one data byte, checksum and terminator shift one position past their fixed
@@ -828,7 +828,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             // This assignment is repeated on the next line. A nonzero byte already in the checksum
             // slot would change the result, because calculate_checksum covers that slot.
@@ -889,7 +889,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
 
@@ -948,7 +948,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
 
@@ -1028,7 +1028,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
 
@@ -1107,7 +1107,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len + 2;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             // This early checksum is overwritten later: the code bytes are rewritten, then the
             // checksum is recalculated once the wait time is in place.
@@ -1225,7 +1225,7 @@ namespace USB_WR10
             int command_len = constant_command_frame_len + 2;
 
             //** fill command buffer *********************
-            byte[] Command_frame = Prepear_frame_part(command_len, comm_code);
+            byte[] Command_frame = Prepare_frame_part(command_len, comm_code);
 
             Command_frame[frame_checksum_offset] = (calculate_checksum(Command_frame));
             Command_frame[frame_command_code_offset] = (byte)((comm_code) % 256);

@@ -55,7 +55,7 @@ namespace USB_WR10
 
 
             int file_size;
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             byte i;
             for (i = 0; i < F_Len; i++)
@@ -189,7 +189,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len + F_Len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             byte i;
             for (i = 0; i < F_Len; i++)
@@ -304,7 +304,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len + F_Len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             byte i;
             for (i = 0; i < F_Len; i++)
@@ -411,7 +411,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len + F_Len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
 
             for (int i = 0; i < F_Len; i++)
@@ -526,7 +526,7 @@ namespace USB_WR10
 
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_data_offset + 0] = Convert.ToByte(FileNo);
             temp = start_offset;
@@ -643,7 +643,7 @@ namespace USB_WR10
 
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_data_offset + 0] = Convert.ToByte(FileNo);
             temp = start_offset;
@@ -755,7 +755,7 @@ namespace USB_WR10
 
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_data_offset + 0] = Convert.ToByte(FileNo);
             temp = start_offset;
@@ -863,7 +863,7 @@ namespace USB_WR10
             int temp;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
             temp = Convert.ToInt16(PageNum);
             command_frame[frame_data_offset + 0] = Convert.ToByte(temp % 256);
             command_frame[frame_data_offset + 1] = Convert.ToByte((temp / 256));
@@ -965,7 +965,7 @@ namespace USB_WR10
             byte highbyte;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_data_offset] = Convert.ToByte(erase_type);
 
@@ -1066,7 +1066,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
            command_frame[frame_data_offset + 0] = calculate_checksum(command_frame);
             command_frame[frame_data_offset + 1] = Terminator_H11;
@@ -1171,7 +1171,7 @@ namespace USB_WR10
 
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
             temp = Convert.ToInt16(PageNum);
             command_frame[frame_data_offset + 0] = Convert.ToByte(temp % 256);
             command_frame[frame_data_offset + 1] = Convert.ToByte((temp / 256));
@@ -1276,7 +1276,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len + F_Len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             byte i;
             for (i = 0; i < F_Len; i++)
@@ -1369,7 +1369,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
 
 
@@ -1457,7 +1457,7 @@ namespace USB_WR10
             int Frame_len = constant_command_frame_len;
 
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
 
             command_frame[frame_checksum_offset] = calculate_checksum(command_frame);

@@ -133,7 +133,7 @@ namespace USB_WR10
             int Command = 60122;
             int Frame_len = constant_command_frame_len;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_checksum_offset] = calculate_checksum(command_frame);
             command_frame[frame_terminator_offset] = Terminator_H11;
@@ -192,7 +192,7 @@ namespace USB_WR10
             int Command = 60120;
             int Frame_len = constant_command_frame_len;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_checksum_offset] = calculate_checksum(command_frame);
             command_frame[frame_terminator_offset] = Terminator_H11;
@@ -251,7 +251,7 @@ namespace USB_WR10
             int Command = 60121;
             int Frame_len = constant_command_frame_len;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_checksum_offset] = calculate_checksum(command_frame);
             command_frame[frame_terminator_offset] = Terminator_H11;
@@ -312,7 +312,7 @@ namespace USB_WR10
             // Two data words: the first and the last report number, low byte first.
             int Frame_len = constant_command_frame_len + 4;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
             command_frame[frame_data_offset] = (byte)(from % 256);
             command_frame[frame_data_offset + 1] = (byte)(from / 256);
             command_frame[frame_data_offset + 2] = (byte)(to % 256);
@@ -382,7 +382,7 @@ namespace USB_WR10
             int Command = 60124;
             int Frame_len = constant_command_frame_len + 4;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
             command_frame[frame_data_offset] = (byte)(from % 256);
             command_frame[frame_data_offset + 1] = (byte)(from / 256);
             command_frame[frame_data_offset + 2] = (byte)(to % 256);
@@ -445,7 +445,7 @@ namespace USB_WR10
             int Command = 60125;
             int Frame_len = constant_command_frame_len;
 
-            byte[] command_frame = Prepear_frame_part(Frame_len, Command);
+            byte[] command_frame = Prepare_frame_part(Frame_len, Command);
 
             command_frame[frame_checksum_offset] = calculate_checksum(command_frame);
             command_frame[frame_terminator_offset] = Terminator_H11;

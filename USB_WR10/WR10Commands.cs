@@ -110,7 +110,7 @@ namespace USB_WR10
 
                         // The frame size has 3 address bytes, 1 bulk flag byte and the packet data
                         // on top of the fixed command frame length.
-                        byte[] Out_frame = Prepear_frame_part((out_frame_size + packet_data_number), command_out);
+                        byte[] Out_frame = Prepare_frame_part((out_frame_size + packet_data_number), command_out);
 
                         // The address is sent as 3 bytes, low byte first: 0x012345 goes out as 45
                         // 23 01. Convert.ToByte throws an OverflowException if the address reaches
@@ -325,7 +325,7 @@ namespace USB_WR10
                             packet_data_number = count - index;
                         }
 
-                        byte[] Out_frame = Prepear_frame_part((out_frame_size + packet_data_number), command_out);
+                        byte[] Out_frame = Prepare_frame_part((out_frame_size + packet_data_number), command_out);
 
                         // The 3-byte address is sent low byte first. Addresses of 0x1000000 or
                         // more throw an OverflowException.
@@ -461,7 +461,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + 3;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
 
             int address = program_address;
 
@@ -635,7 +635,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + F_Len + 3;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {
@@ -713,7 +713,7 @@ namespace USB_WR10
 
             total_received_packet = 0;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
 
             Out_frame[frame_data_offset] = calculate_checksum(Out_frame);
             Out_frame[frame_data_offset + 1] = Terminator_H11;
@@ -794,7 +794,7 @@ namespace USB_WR10
 
             total_received_packet = 0;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
 
             // NOF must be 0..255, and NOUC 0..0xFFFF, because the high byte NOUC / 0x100 must fit
             // in a byte. Otherwise Convert.ToByte throws.
@@ -852,7 +852,7 @@ namespace USB_WR10
         /// Lists the files on the device. Each file fills one row of dtResult, and the layout is
         /// read from 34-byte (0x22) records that start at data byte 3.
         /// </summary>
-        public void ReadFilePeoperty(HidDevice device, ref int NOF, ref int NOPF, ref DataTable dtResult, ref int ErrNom)
+        public void ReadFileProperty(HidDevice device, ref int NOF, ref int NOPF, ref DataTable dtResult, ref int ErrNom)
         {
             //=============
             dtResult.Columns.Add("No");
@@ -881,7 +881,7 @@ namespace USB_WR10
 
             total_received_packet = 0;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
 
             // With no data bytes, the checksum and terminator offsets are the first two positions
             // after the header.
@@ -1034,7 +1034,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + (2*F_Len);
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {
@@ -1132,7 +1132,7 @@ namespace USB_WR10
             int command_out = 60105;
 
             int out_frame_size = constant_command_frame_len + F_Len + 1;
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {
@@ -1210,7 +1210,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + F_Len;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {
@@ -1288,7 +1288,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + F_Len + 3;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {
@@ -1380,7 +1380,7 @@ namespace USB_WR10
 
             int out_frame_size = constant_command_frame_len + F_Len + 3;
 
-            byte[] Out_frame = Prepear_frame_part(out_frame_size, command_out);
+            byte[] Out_frame = Prepare_frame_part(out_frame_size, command_out);
             byte i;
             for (i = 0; i < F_Len; i++)
             {

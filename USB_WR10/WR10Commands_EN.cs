@@ -23,7 +23,7 @@ namespace USB_WR10
             byte data_len = constant_command_frame_len;
             byte[] send_Data;
 
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_checksum_offset] = calculate_checksum(send_Data);   // checksum
             send_Data[frame_terminator_offset] = Terminator_H11;
             if (write_usb(send_Data))
@@ -69,7 +69,7 @@ namespace USB_WR10
             byte[] ReqData;
             int H11, L11;
 
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = Convert.ToByte(Contrast);
             send_Data[frame_data_offset + 1] = calculate_checksum(send_Data);
             send_Data[frame_data_offset + 1 + 1] = Terminator_H11;
@@ -121,7 +121,7 @@ namespace USB_WR10
             byte data_len = (byte)(constant_command_frame_len + 1);
             byte[] send_Data;
 
-            send_Data = Prepear_frame_part(data_len, CommandCode);
+            send_Data = Prepare_frame_part(data_len, CommandCode);
             send_Data[frame_data_offset] = dflash_no;
             send_Data[frame_data_offset + 1] = calculate_checksum(send_Data);
             send_Data[frame_data_offset + 2] = Terminator_H11;
@@ -172,7 +172,7 @@ namespace USB_WR10
             byte data_len = constant_command_frame_len;
             int Err;
 
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_checksum_offset] = calculate_checksum(send_Data);
             send_Data[frame_terminator_offset] = Terminator_H11;
             if (write_usb(send_Data))
@@ -485,7 +485,7 @@ namespace USB_WR10
             total_received_packet = 0;
 
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = UpNum;
             send_Data[frame_data_offset + 1] = calculate_checksum(send_Data);
             send_Data[frame_data_offset + 2] = Terminator_H11;
@@ -557,7 +557,7 @@ namespace USB_WR10
             byte data_len = (byte)(constant_command_frame_len + 1);
 
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = Convert.ToByte(InputPara);
             send_Data[frame_data_offset + 1] = calculate_checksum(send_Data);
             send_Data[frame_data_offset + 2] = Terminator_H11;
@@ -728,7 +728,7 @@ namespace USB_WR10
             byte data_len = constant_command_frame_len;
             byte[] send_Data;
 
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_checksum_offset] = calculate_checksum(send_Data);   // checksum
             send_Data[frame_terminator_offset] = Terminator_H11;
             if (write_usb(send_Data))
@@ -840,7 +840,7 @@ namespace USB_WR10
                 data_len = (byte)(data_len + 9);
             }
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = Convert.ToByte(InputPara);
             send_Data[frame_data_offset + 1] = 0;
             send_Data[frame_data_offset + 2] = 0;
@@ -928,7 +928,7 @@ namespace USB_WR10
             if (ErrNom != Error_Response.ErrNone) return;
 
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
 
             j = frame_data_offset;
             send_Data[j] = UpNum;
@@ -1048,7 +1048,7 @@ namespace USB_WR10
             if (ErrNom != Error_Response.ErrNone) return;
 
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = UpNum;
             send_Data[frame_data_offset + 1] = Convert.ToByte(Status);
             send_Data[frame_data_offset + 2] = calculate_checksum(send_Data);   // checksum
@@ -1094,7 +1094,7 @@ namespace USB_WR10
             total_received_packet = 0;
 
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = calculate_checksum(send_Data);   // checksum
             send_Data[frame_data_offset + 1] = Terminator_H11;
             if (write_usb(send_Data))
@@ -1141,7 +1141,7 @@ namespace USB_WR10
             byte data_len = (byte)(constant_command_frame_len + 1);
             total_received_packet = 0;
             byte[] send_Data;
-            send_Data = Prepear_frame_part(data_len, com_code);
+            send_Data = Prepare_frame_part(data_len, com_code);
             send_Data[frame_data_offset] = UpNum;
             send_Data[frame_data_offset + 1] = calculate_checksum(send_Data);   // checksum
             send_Data[frame_data_offset + 2] = Terminator_H11;
@@ -1237,7 +1237,7 @@ namespace USB_WR10
                     data_len = offset + chunk_size;
 
                     byte[] send_Data;
-                    send_Data = Prepear_frame_part(data_len, com_code);
+                    send_Data = Prepare_frame_part(data_len, com_code);
                     // The start address goes out as three little-endian bytes. For example,
                     // 0x012345 is sent as 0x45, 0x23, 0x01.
                     send_Data[frame_data_offset] = Convert.ToByte(start_address % 256);

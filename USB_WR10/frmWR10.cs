@@ -215,9 +215,9 @@ namespace USB_WR10
             WR10Commands clsWr10 = new WR10Commands();
             try
             {
-                // ReadFilePeoperty fills the counts and the table through ref parameters. The
+                // ReadFileProperty fills the counts and the table through ref parameters. The
                 // display is only touched once err is ErrNone.
-                clsWr10.ReadFilePeoperty(device, ref loc_NOF, ref loc_NOUC, ref pTable, ref err);
+                clsWr10.ReadFileProperty(device, ref loc_NOF, ref loc_NOUC, ref pTable, ref err);
 
                 txtReadErrFileProperty.Text = err.ToString();
 

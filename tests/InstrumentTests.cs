@@ -35,7 +35,7 @@ namespace WR10.Tests
         {
             int nof = 0, nopf = 0;
             DataTable table = new DataTable();
-            wr.ReadFilePeoperty(device, ref nof, ref nopf, ref table, ref err);
+            wr.ReadFileProperty(device, ref nof, ref nopf, ref table, ref err);
             Assert.Equal(0, err);
             return table;
         }
