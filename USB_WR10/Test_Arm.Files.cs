@@ -14,7 +14,6 @@ namespace USB_WR10
 {
 	public partial class Test_Arm : Form
 	{
-		// Methods
 		private void btnWriteBulk_Click(object sender, EventArgs e)
 		{
 			byte[] Rbuff = null;
@@ -163,7 +162,7 @@ namespace USB_WR10
 				{
 					if (this.Read_data(strSelectedField, strFilePath))
 					{
-						MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim().ToString()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
+						MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
 						// Explorer's /select switch opens the folder with the new file
 						// highlighted; the path is quoted so spaces in it do not split the
 						// argument.
@@ -173,11 +172,11 @@ namespace USB_WR10
 				}
 				else
 				{
-					if (MessageBox.Show(((("فایلی با نام\r\n" + strSelectedField.Trim().ToString()) + "\r\nدر مسیر\r\n" + path) + "\r\nوجود دارد") + "\r\nآیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.Yes)
+					if (MessageBox.Show(((("فایلی با نام\r\n" + strSelectedField.Trim()) + "\r\nدر مسیر\r\n" + path) + "\r\nوجود دارد") + "\r\nآیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.Yes)
 					{
 						if (this.Read_data(strSelectedField, strFilePath))
 						{
-							MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim().ToString()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
+							MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
 							string arguments = "/select, \"" + strFilePath + "\"";
 							Process.Start("explorer.exe", arguments);
 						}
@@ -506,13 +505,13 @@ namespace USB_WR10
 								StreamWriter streamWriter = new StreamWriter(strFilePath, false, Encoding.GetEncoding(28591));
 								streamWriter.Write(strData);
 								streamWriter.Close();
-								MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim().ToString()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
+								MessageBox.Show(("Read Data Successfully\r\nفایلی با نام\r\n" + strSelectedField.Trim()) + "\r\nدر مسیر\r\n" + path + "\r\nایجاد شد");
 							}
 						}
 					}
 					else
 					{
-						if (MessageBox.Show(((("فایلی با نام\r\n" + strSelectedField.Trim().ToString()) + "\r\nدر مسیر\r\n" + path) + "\r\nوجود دارد") + "\r\nآیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.Yes)
+						if (MessageBox.Show(((("فایلی با نام\r\n" + strSelectedField.Trim()) + "\r\nدر مسیر\r\n" + path) + "\r\nوجود دارد") + "\r\nآیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.Yes)
 						{
 							if (File.Exists(strFilePath))
 							{

@@ -85,7 +85,7 @@ namespace USB_WR10
             else
             {
                 // Unrecognised codes are shown in the text box only, with no message box.
-                txtErrReadHardProperty.Text = ErrCode.ToString(); ;
+                txtErrReadHardProperty.Text = ErrCode.ToString();
             }
         }
 

@@ -294,7 +294,7 @@ namespace USB_WR10
 
 
             // Data is 5 security bytes, 1 erase flag and a 10-character ID.
-            int command_len = constant_command_frame_len + 5 + 1 + 10; ;
+            int command_len = constant_command_frame_len + 5 + 1 + 10;
 
             //** fill command buffer *********************
             byte[] Command_frame = Prepare_frame_part(command_len, comm_code);

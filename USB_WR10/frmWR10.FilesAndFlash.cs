@@ -320,11 +320,11 @@ namespace USB_WR10
                 StreamWriter sw = new StreamWriter(strFilePath, false, System.Text.Encoding.GetEncoding(28591));
                 sw.Write(strData);
                 sw.Close();
-                MessageBox.Show("Read Data Successfully" + "\r\n" + "فایلی با نام" + "\r\n" + strSelectedField.Trim().ToString() + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "ایجاد شد");
+                MessageBox.Show("Read Data Successfully" + "\r\n" + "فایلی با نام" + "\r\n" + strSelectedField.Trim() + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "ایجاد شد");
             }
             else
             {
-                if (MessageBox.Show("فایلی با نام" + "\r\n" + strSelectedField.Trim().ToString() + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "وجود دارد" + "\r\n" + "آیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == System.Windows.Forms.DialogResult.Yes)
+                if (MessageBox.Show("فایلی با نام" + "\r\n" + strSelectedField.Trim() + "\r\n" + "در مسیر" + "\r\n" + exPath + "\r\n" + "وجود دارد" + "\r\n" + "آیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == System.Windows.Forms.DialogResult.Yes)
                 {
 
                     // After deleting, the handler calls itself. Because the file no longer exists,

@@ -489,7 +489,7 @@ namespace USB_WR10
                     // read by path, and the stream is closed in finally.
                     if ((myStream = openFileDialog1.OpenFile()) != null)
                     {
-                        string locFileName = openFileDialog1.FileName.ToString();
+                        string locFileName = openFileDialog1.FileName;
                         fileData = File.ReadAllBytes(locFileName);
                     }
                 }
@@ -601,7 +601,7 @@ namespace USB_WR10
                 }
                 MessageBox.Show("Read Data Successfully" + Environment.NewLine
                            + "فایلی با نام" + Environment.NewLine
-                           + LocFileName.Trim().ToString() + Environment.NewLine
+                           + LocFileName.Trim() + Environment.NewLine
                            + "در مسیر" + Environment.NewLine + LocFldrPath
                           + Environment.NewLine + "ایجاد شد");
                 // The path is quoted so that folders or names containing spaces still reach
@@ -613,7 +613,7 @@ namespace USB_WR10
             else
             {
                 if (MessageBox.Show("فایلی با نام" + Environment.NewLine
-                     + LocFileName.Trim().ToString() + Environment.NewLine
+                     + LocFileName.Trim() + Environment.NewLine
                      + "در مسیر" + Environment.NewLine + LocFldrPath
                      + Environment.NewLine + "وجود دارد"
                     + Environment.NewLine + "آیا روی فایل موجود بازنویسی شود؟", "", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign) == DialogResult.Yes)
@@ -624,7 +624,7 @@ namespace USB_WR10
                     }
                     MessageBox.Show("Read Data Successfully" + Environment.NewLine
                               + "فایلی با نام" + Environment.NewLine
-                              + LocFileName.Trim().ToString() + Environment.NewLine
+                              + LocFileName.Trim() + Environment.NewLine
                               + "در مسیر" + Environment.NewLine + LocFldrPath
                               + Environment.NewLine + "ایجاد شد");
                     string argument = "/select, \"" + LocFullPath + "\"";
